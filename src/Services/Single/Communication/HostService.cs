@@ -1,0 +1,121 @@
+using JalriRen.Services.Single.Common;
+using System;
+using System.IO;
+using System.Threading;
+
+namespace JalriRen.Services.Single.Communication
+{
+    /// <summary>
+    /// Watches the launcher's action file and turns its text into events: "0" or "1" sets a fixed
+    /// program key and asks for an update, "{" asks to open the launcher.
+    /// </summary>
+    sealed class HostService : IHostService
+    {
+        const string _actionFilename = "action";
+
+        readonly string _actionFilePath;
+
+        FileSystemWatcher _watcher;
+        Thread _thread;
+        long _lastTicks;
+
+        public HostService(IPathService pathService)
+        {
+            _actionFilePath = pathService.GetLauncherSettingPath(_actionFilename, true);
+        }
+
+        public void Start()
+        {
+            _thread = ThreadHelper.StartThread(ThreadFunction, true);
+        }
+
+        public event Action UpdateRequested;
+
+        public event Action OpenLauncherRequested;
+
+        void OnChanged(object sender, FileSystemEventArgs args)
+        {
+            var now = DateTime.Now;
+            var ticks = now.Ticks;
+            // Drops events within 100 ms of the last handled one, since one write can raise
+            // several Changed or Created events. Ticks are 100 ns, so dividing by 10000 gives
+            // milliseconds.
+            if ((ticks - _lastTicks) / 10000 <= 100) return;
+
+            try
+            {
+                // Short pause so the writer can finish before the file is read.
+                Thread.Sleep(25);
+                ParseAction(File.ReadAllText(_actionFilePath));
+            }
+            catch (Exception) { } // File is busy
+
+            // Also updated after a failed read, so a busy file still starts the 100 ms quiet
+            // window.
+            _lastTicks = ticks;
+        }
+
+        void ParseAction(string data)
+        {
+            var hasUpdate = !string.IsNullOrEmpty(data);
+            if (!hasUpdate) return;
+
+            // Matches are exact and case-sensitive; any other text, including surrounding
+            // whitespace, is ignored.
+            var isOpen = data.Equals("0");
+            var isClose = data.Equals("1");
+            var isLauncher = data.Equals("{");
+
+            if (isOpen)
+            {
+                UpdateKeyFromGuid(Guid.Parse("8d1d42c9-983d-537f-8265-244f8c33c1cd"));
+                return;
+            }
+
+            if (isClose)
+            {
+                UpdateKeyFromGuid(Guid.Parse("108e205f-9af4-22a4-5791-456ead3a4c10"));
+                return;
+            }
+
+            if (!isLauncher) return;
+
+            UpdateLauncher();
+        }
+
+        void UpdateKeyFromGuid(Guid guid)
+        {
+            // The key is set before UpdateRequested fires so handlers see the new value.
+            Setting.Session.ProgramKey = guid;
+            UpdateFileSettings();
+        }
+
+        void UpdateLauncher()
+        {
+            OpenLauncherRequested?.Invoke();
+        }
+
+        void UpdateFileSettings()
+        {
+            UpdateRequested?.Invoke();
+        }
+
+        void ThreadFunction()
+        {
+            try
+            {
+                _watcher = new FileSystemWatcher(Path.GetDirectoryName(_actionFilePath))
+                {
+                    NotifyFilter = NotifyFilters.CreationTime | NotifyFilters.LastWrite
+                };
+
+                // The wildcard also matches other names containing "action" in that folder.
+                _watcher.Filter = "*action*";
+                _watcher.Changed += OnChanged;
+                _watcher.Created += OnChanged;
+                _watcher.EnableRaisingEvents = true;
+            }
+            catch (Exception) { }
+        }
+    }
+}

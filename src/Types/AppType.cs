@@ -1,0 +1,9 @@
+namespace JalriRen.Types {
+    /// <summary>
+    /// Names the vendor products the launcher handles.
+    /// </summary>
+    internal enum AppType {
+        NorritroChecker,
+        NorritroSpider
+    }
+}

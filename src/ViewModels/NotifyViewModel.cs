@@ -1,0 +1,92 @@
+using JalriRen.Components.Extensions;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Markup;
+
+namespace JalriRen.ViewModels
+{
+	internal abstract class NotifyViewModel : INotifyPropertyChanged
+	{
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		#region Public Methods
+
+		public virtual void SetCultureChanged()
+		{
+		}
+
+		#endregion Public Methods
+
+		#region Protected Methods
+
+		protected void SetProperty<T>(ref T field, T value, string propertyName, Action<T> handler = null)
+		{
+			// Equal values raise no notification and do not run the handler.
+			if (EqualityComparer<T>.Default.Equals(field, value))
+			{
+				return;
+			}
+
+			field = value;
+			RaisePropertyChanged(propertyName);
+
+			// The handler runs after PropertyChanged, so listeners already see the new value.
+			handler?.Invoke(value);
+		}
+
+		protected void RaisePropertyChanged(string propertyName)
+		{
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+		}
+
+		protected void InvokeOnDispatcher(Action callback)
+		{
+			// Runs synchronously, and does nothing when there is no App instance.
+			App.Instance?.Dispatcher.Invoke(callback);
+		}
+
+		protected virtual void GoUrl(string url)
+		{
+			JalriRen.Components.Helpers.UrlHelper.GoUrl(url);
+		}
+
+		protected TextBlock CreateLinkedTextBlock(string linkName)
+		{
+			// Null, empty or whitespace-only text is rejected before it reaches the XAML parser.
+			if (string.IsNullOrWhiteSpace(linkName))
+			{
+				throw new NullReferenceException(nameof(linkName));
+			}
+
+			// Leading "{}" escapes markup-extension syntax in case the text begins with a brace.
+			linkName = "{}" + linkName;
+
+			TextBlock result = (TextBlock)XamlReader.Parse(linkName);
+
+			// Every hyperlink in the parsed text is routed through GoUrl, so subclasses can
+			// override the navigation.
+			foreach (Hyperlink link in result.GetVisualTreeObjects<Hyperlink>())
+			{
+				link.Click += Hyperlink_Click;
+			}
+
+			return result;
+		}
+
+		#endregion Protected Methods
+
+		#region Private Methods
+
+		private void Hyperlink_Click(object sender, RoutedEventArgs e)
+		{
+			// A hyperlink without a NavigateUri throws here.
+			GoUrl(((Hyperlink)sender).NavigateUri.AbsoluteUri);
+		}
+
+		#endregion Private Methods
+	}
+}
