@@ -163,7 +163,7 @@ namespace JalriRen
         private static AgsOptions GetOptions(string[] args)
         {
             var ags = new AgsOptions();
-            Parser.Default.ParseArguments(args, ags);
+            Parser.Default.ParseArguments(() => ags, args);
             return ags;
         }
 

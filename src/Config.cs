@@ -56,6 +56,16 @@ namespace JalriRen
         public static string DownloadLogin { get { return StringResolver.Lookup(5468); } }
         public static string DownloadPassword { get { return StringResolver.Lookup(5461); } }
         /// <summary>
+        /// Product keys that the command line names as "-p Analyzer" (the checker) and
+        /// "-p Анализатор" (the spider); the same keys as in Apps_MainViewModel's catalogue.
+        /// </summary>
+        public const string AgsAnalyzeGuid = "C72E8F9B-CB37-4A59-B302-EA34E6C6D5C4";
+        public const string AgsParserGuid = "6ED805F2-E9CF-4D30-8F3D-44EC6899BDF8";
+        /// <summary>
+        /// The proxy of the user's settings; null means the system's default.
+        /// </summary>
+        public static System.Net.IWebProxy GetServerWebProxy() => Setting.User.Proxy.WebProxy;
+        /// <summary>
         /// Builds a new array on every access, so callers may modify it without affecting others.
         /// </summary>
         public static string[] RuCountries

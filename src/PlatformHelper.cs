@@ -22,6 +22,11 @@ namespace JalriRen
         /// </summary>
         private static readonly Lazy<bool> _isParallelsMac = new Lazy<bool>(() => _parallelsProcessNames.Any(n => Process.GetProcessesByName(n).Any()));
 
+        /// <summary>
+        /// The OS version text, as ResolveHostPath gives it.
+        /// </summary>
+        public static string OsVersion => ResolveHostPath(Environment.OSVersion.VersionString);
+
         public static string ResolveHostPath(string path)
         {
             if (_isParallelsMac.Value)

@@ -77,7 +77,7 @@ namespace JalriRen.Autofac
                     // must not be null when this runs.
                     FileVersionInfo ver = FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location);
                     // Built once and cached, because the registration is SingleInstance.
-                    return new PathService(version: ver.ProductVersion, mainFileVersion: ver.FileVersion);
+                    return new PathService(companyName: ver.CompanyName, productName: ver.ProductName);
                 })
             .As<IPathService>()
             .SingleInstance();

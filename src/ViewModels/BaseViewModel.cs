@@ -2,6 +2,7 @@
 
 using JalriRen.Views;
 using System;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -167,7 +168,7 @@ namespace JalriRen.ViewModels
 			return result;
 		}
 
-		protected void LogAnalyticsEvent(string actionName, object customProperties = null)
+		protected void LogAnalyticsEvent([CallerMemberName] string actionName = null, object customProperties = null)
 		{
 			// Events are grouped by the concrete view model type name, so renaming a subclass
 			// changes its analytics key.

@@ -2,6 +2,7 @@ using JalriRen.Components.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -23,7 +24,7 @@ namespace JalriRen.ViewModels
 
 		#region Protected Methods
 
-		protected void SetProperty<T>(ref T field, T value, string propertyName, Action<T> handler = null)
+		protected void SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null, Action<T> changedAction = null)
 		{
 			// Equal values raise no notification and do not run the handler.
 			if (EqualityComparer<T>.Default.Equals(field, value))
@@ -35,7 +36,7 @@ namespace JalriRen.ViewModels
 			RaisePropertyChanged(propertyName);
 
 			// The handler runs after PropertyChanged, so listeners already see the new value.
-			handler?.Invoke(value);
+			changedAction?.Invoke(value);
 		}
 
 		protected void RaisePropertyChanged(string propertyName)

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 
+using JalriRen.Extensions;
 using JalriRen.Helpers.AppHelpers;
 using JalriRen.Views;
 
@@ -24,7 +25,7 @@ namespace JalriRen.Views
 			if (Setting.Session.LauncherIsBeta)
 				Title += Const.VersionPostfix;
 
-			this.ToggleAeroGlass(Setting.User.General.ShowTaskbarIcon);
+			this.ShowTaskBarButton(Setting.User.General.ShowTaskbarIcon);
 			_restoreWindowState = this.WindowState;
 
 			if (Setting.Session.StartMinimized)
@@ -98,7 +99,7 @@ namespace JalriRen.Views
 		protected override void OnActivated(EventArgs e)
 		{
 			base.OnActivated(e);
-			_viewModel.Modules.Main.OnActivated();
+			_viewModel.Modules.Main.CheckSyncInterval();
 		}
 
 		protected override void OnStateChanged(EventArgs e)

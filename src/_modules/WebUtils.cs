@@ -147,7 +147,7 @@ namespace JalriRen._modules
             {
                 var builder = new UriBuilder(url);
                 builder.Host = DecodeIdn(url.Host);
-                builder.Query = HttpUtils.a(url.Query).ToString();
+                builder.Query = HttpUtils.ParseQuery(url.Query).ToString();
 
                 return builder.Uri;
             }

@@ -1,4 +1,3 @@
-using JalriRen.Logger;
 using JalriRen.Models.Web;
 using JalriRen.Services.Single.Common;
 using JalriRen.Services.Web;

@@ -6,14 +6,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
-using Common;
 using JetBrains.Annotations;
-using Norritro.Spiral.Extensions;
 using Newtonsoft.Json;
 using JalriRen.Models.Web;
 using JalriRen.Services.Single.Common;
 using JalriRen.ViewModels;
-using ReClassNET.Extensions;
 using Timer = System.Timers.Timer;
 
 namespace JalriRen._modules.AppAnalytics
@@ -381,7 +378,7 @@ namespace JalriRen._modules.AppAnalytics
 				                                                   Setting.Session.UserId.ToString(CultureInfo.InvariantCulture),
 				                                                   events, userProperties);
 
-				                         var json = payload.ToJson();
+				                         var json = JsonHelper.Serialize(payload);
 
 				                         // The same JSON goes to every collect URI, so the vendor
 				                         // collector and Google receive identical batches.
@@ -427,7 +424,7 @@ namespace JalriRen._modules.AppAnalytics
 				            {"api_secret", API_SECRET},
 				            {"measurement_id", MEASUREMENT_ID}
 			            };
-			return uri.AddToQuery(query);
+			return HttpUtils.AppendQuery(uri, query);
 		}
 
 		/// <summary>

@@ -41,6 +41,14 @@ namespace JalriRen._modules.AppAnalytics
         }
 
 
+        /// <summary>
+        /// GA4 parameter name for the value logged with an event: the type name of an enum value
+        /// (e.g. "AppType"), "label" for any other value, null when there is none.
+        /// </summary>
+        public static string GetLabelName(object parameter)
+            => parameter == null ? null : parameter is Enum ? parameter.GetType().Name : "label";
+
+
         public static OsModel GetOsModel(JalriRen.Services.Single.Common.IDeviceService deviceService)
         {
             var os = deviceService.GetDeviceModel();

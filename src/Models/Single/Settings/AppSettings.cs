@@ -100,6 +100,25 @@ namespace JalriRen.Models.Single.Settings
 			SaveInstance();
 		}
 
+		/// <summary>
+		/// Saves the groups that are changed in memory; Resent and Instance are saved by their
+		/// Apply methods at once.
+		/// </summary>
+		public void Save()
+		{
+			SaveWindows();
+			SaveAuth();
+			SaveUpdate();
+		}
+
+		/// <summary>
+		/// Saves before the program exits, e.g. for a launcher update.
+		/// </summary>
+		public void Close()
+		{
+			Save();
+		}
+
 		private PathInfo GetWindowsPathInfo()
 		{
 			return new PathInfo(this.GetUserFolder(isSubfolder: true), nameof(WindowsSettings));

@@ -1,4 +1,3 @@
-using JalriRen.Models.Launcher;
 using System;
 using JalriRen;
 using JalriRen.Consts;

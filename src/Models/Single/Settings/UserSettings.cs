@@ -1,6 +1,5 @@
 using System.IO;
 using JalriRen;
-using JalriRen.Models.Launcher;
 using JalriRen.Models.Single.Settings.User;
 using JalriRen.Services.Single.Settings;
 
@@ -71,6 +70,26 @@ namespace JalriRen.Models.Single.Settings
         public void SaveLogIn()
         {
             _service.Save(LogIn, GetLogInPathInfo());
+        }
+
+        /// <summary>
+        /// Saves every group.
+        /// </summary>
+        public void Save()
+        {
+            SaveGeneral();
+            SaveProxy();
+            SaveLogIn();
+        }
+
+        /// <summary>
+        /// Rebuilds the proxy from the edited proxy settings, so the next request uses it, and
+        /// saves them.
+        /// </summary>
+        public void SetWebProxy()
+        {
+            Proxy.CreateWebProxy();
+            SaveProxy();
         }
 
         private PathInfo GetGeneralPathInfo()

@@ -97,12 +97,12 @@ namespace JalriRen.Services.Single.Communication
                     // _webService.
                     if (new WebService().GET_InternetState().HasInternetConnection)
                     {
-                        model.Error = nameof(ErrorType.InternetServerConnectError);
+                        model.Error = nameof(ErrorType.ServerUnavailable);
                         model.UserId = -3;
                     }
                     else
                     {
-                        model.Error = nameof(ErrorType.InternetConnectError);
+                        model.Error = nameof(ErrorType.InternetConnectionFailure);
                         model.UserId = -2;
                     }
 
@@ -156,7 +156,7 @@ namespace JalriRen.Services.Single.Communication
 
             // A fresh IV is generated per login and sent to the server as hex alongside the
             // ciphertext, so the server can decrypt the JSON body.
-            byte[] request = _encryptService.Create().IV;
+            byte[] request = _encryptService.Create().Item2;
             byte[] encrypted = _encryptService.EncryptStringToBytes(json, Encoding.UTF8.GetBytes(key), request);
 
             AuthenticateResult result;

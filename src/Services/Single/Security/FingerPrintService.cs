@@ -70,7 +70,7 @@ namespace JalriRen.Services.Single.Security
             if (string.IsNullOrEmpty(maskHwid))
             {
                 Setting.App.Auth.SetHWID(hwid);
-                Setting.App.d();
+                Setting.App.SaveAuth();
 
                 maskHwid = Setting.App.Auth.GetHWID();
             }

@@ -21,5 +21,10 @@ namespace JalriRen.Services.Single.Settings {
         T GetDefault<T>() where T : BaseSettings, new();
 
         string GetUserFolder(bool isLocal);
+
+        /// <summary>
+        /// Folder of the settings shared by the vendor's products.
+        /// </summary>
+        string GetCommonUserFolder();
     }
 }

@@ -19,6 +19,9 @@ namespace JalriRen.Services.Single.Settings
         /// <summary>Config file extension.</summary>
         private const string ConfigExt = ".settings";
 
+        /// <summary>Folder name of the settings shared by the vendor's products.</summary>
+        private const string CommonFolderName = "Common";
+
         /// <summary>Path service.</summary>
         private readonly IPathService _pathService;
 
@@ -190,6 +193,14 @@ namespace JalriRen.Services.Single.Settings
             // Throws KeyNotFoundException if called before Initialize, because the dictionary is
             // null until then.
             return _userUserFolderPaths[isLocal];
+        }
+
+        /// <summary>
+        ///     Get the folder of the settings shared by the vendor's products.
+        /// </summary>
+        public string GetCommonUserFolder()
+        {
+            return _pathService.GetSettingFolderPath(CommonFolderName, false);
         }
 
         #endregion

@@ -110,9 +110,9 @@ namespace JalriRen.ViewModels.Windows.Main
                 // where settings are left unchanged.
                 if (!Setting.App.Instance.AutoInstall.Contains(app.Guid.ToString()))
                 {
-                    if (!Config.IsDevEnvironment)
+                    if (!Config.IsDevEnvironment.Value)
                     {
-                        Setting.App.Change(x => x.AutoInstall.Add(app.Guid.ToString()));
+                        Setting.App.ApplyInstance(x => x.AutoInstall.Add(app.Guid.ToString()));
                     }
                 }
             }
@@ -379,7 +379,7 @@ namespace JalriRen.ViewModels.Windows.Main
             {
                 // Recording happens inside this check, so a true result already counts the alert
                 // as shown even if showing it fails later.
-                Setting.App.Change(x =>
+                Setting.App.ApplyResent(x =>
                 {
                     x.ShownAlerts.Add(feature);
                     x.LastDateTimeForAlertDictionary[feature] = now;

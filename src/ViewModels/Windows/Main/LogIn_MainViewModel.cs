@@ -67,7 +67,7 @@ namespace JalriRen.ViewModels.Windows.Main
             // and save the settings during construction.
             KeepMeLoggedIn = Setting.User.LogIn.KeepMeLoggedIn;
             LogInCommand = new RelayCommand(LogInCommand_Execute);
-            _emailRegex = new Regex(Consts.Validation_Email);
+            _emailRegex = new Regex(JalriRen.Consts.ScanConsts.Validation_Email);
             FogotPasswordUrlCommand = new RelayCommand(FogotPasswordUrlCommand_Execute);
         }
 

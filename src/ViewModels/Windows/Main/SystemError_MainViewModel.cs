@@ -3,7 +3,6 @@ using JalriRen.Types;
 using JalriRen.Utilities.Attributes;
 using JalriRen.ViewModels.Common;
 using JalriRen.ViewModels.Windows.Main;
-using JalriRen.ViewModels.Windows.Main.Common;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;

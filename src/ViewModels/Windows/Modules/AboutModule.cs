@@ -1,5 +1,4 @@
 using JalriRen.Autofac;
-using JalriRen.Models.Single.Cases.Notify;
 using JalriRen.Properties;
 using JalriRen.Views;
 using System.Windows.Input;

@@ -1,6 +1,4 @@
-using JalriRen.Models.Single.Cases.Notify;
 using JalriRen.Properties;
-using JalriRen.Services.Apps;
 using JalriRen.Services.Single.Security;
 using System.Windows.Input;
 
@@ -128,7 +126,7 @@ namespace JalriRen.ViewModels.Windows.Modules
         private void Exit_Execute(object commandData)
         {
             LogAnalyticsEvent();
-            GetMainWindow().Exit();
+            GetMainWindow().MoveFocusToNext();
         }
 
         private void UpdateIsLogOut(bool isLogIn)

@@ -1,17 +1,12 @@
 using JalriRen.Components.Extensions;
-using JalriRen.Models.Single.Cases.Notify;
 using JalriRen.Models.Single.Settings;
 using JalriRen.Properties;
-using JalriRen.Services.Apps;
-using JalriRen.Services.Fs;
-using JalriRen.Services.Single.App;
 using JalriRen.Services.Single.Security;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using JalriRen.Collections.Views;
 
 namespace JalriRen.ViewModels.Windows.Settings
 {
@@ -101,7 +96,7 @@ namespace JalriRen.ViewModels.Windows.Settings
 
         private string Serialize(BaseSettings settings)
         {
-            return JsonProcess.SerializeObject(settings);
+            return JalriRen._modules.JsonHelper.Serialize(settings);
         }
     }
 }

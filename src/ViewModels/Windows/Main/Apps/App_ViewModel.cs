@@ -148,7 +148,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 						{
 							this._desktopAlerts.ShowAlert(string.Format(Resources.DesktopAlert_Apps_HeaderFormat_NewUpdateAvailable, this.Folder), string.Format(Resources.DesktopAlert_Apps_ContentFormat_NewUpdateAvailable, this.Folder), () =>
 							{
-								MainWindow mainWindow = ((BaseViewModel)this).GetMainWindow();
+								MainWindow mainWindow = base.GetMainWindow();
 								if (mainWindow == null)
 								{
 									return;
