@@ -6,7 +6,7 @@ namespace JalriRen.Components.Helpers
     internal static class LangHelper
     {
         /// <summary>
-        /// Makes the resource classes, and threads started later, follow the current thread's UI
+        /// Makes the resource classes (TelerikResources through the thread defaults), and threads started later, follow the current thread's UI
         /// culture; the satellite assemblies are found beside the program in appFolder.
         /// </summary>
         public static void LoadLanguage(string appFolder)
@@ -18,7 +18,6 @@ namespace JalriRen.Components.Helpers
 
             Properties.Resources.Culture = culture;
             Properties.Logs.Culture = culture;
-            Properties.TelerikResources.Culture = culture;
         }
     }
 }
