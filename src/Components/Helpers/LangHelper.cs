@@ -6,8 +6,9 @@ namespace JalriRen.Components.Helpers
     internal static class LangHelper
     {
         /// <summary>
-        /// Makes the resource classes (TelerikResources through the thread defaults), and threads started later, follow the current thread's UI
-        /// culture; the satellite assemblies are found beside the program in appFolder.
+        /// Makes the resource classes, and threads started later (so TelerikResources too), follow
+        /// the current thread's UI culture; the satellite assemblies lie beside the program in
+        /// appFolder.
         /// </summary>
         public static void LoadLanguage(string appFolder)
         {
