@@ -199,6 +199,102 @@ namespace JalriRen.Properties {
         
         public static string WindowTextMarkerFormatted => ResourceManager.GetString("WindowTextMarkerFormatted", resourceCulture);
         
+        public static string Main_MenuItem_Account => ResourceManager.GetString("Main_MenuItem_Account", resourceCulture);
+        
+        public static string Main_MenuItem_Sync => ResourceManager.GetString("Main_MenuItem_Sync", resourceCulture);
+        
+        public static string Main_MenuItem_Dashboard => ResourceManager.GetString("Main_MenuItem_Dashboard", resourceCulture);
+        
+        public static string Main_MenuItem_Profile => ResourceManager.GetString("Main_MenuItem_Profile", resourceCulture);
+        
+        public static string Main_MenuItem_Subscriptions => ResourceManager.GetString("Main_MenuItem_Subscriptions", resourceCulture);
+        
+        public static string Main_MenuItem_Licenses => ResourceManager.GetString("Main_MenuItem_Licenses", resourceCulture);
+        
+        public static string Main_MenuItem_LogIn => ResourceManager.GetString("Main_MenuItem_LogIn", resourceCulture);
+        
+        public static string Main_MenuItem_LogOut => ResourceManager.GetString("Main_MenuItem_LogOut", resourceCulture);
+        
+        public static string Main_MenuItem_Exit => ResourceManager.GetString("Main_MenuItem_Exit", resourceCulture);
+        
+        public static string Main_MenuItem_Help => ResourceManager.GetString("Main_MenuItem_Help", resourceCulture);
+        
+        public static string Main_MenuItem_LastNews => ResourceManager.GetString("Main_MenuItem_LastNews", resourceCulture);
+        
+        public static string Main_MenuItem_HelpCenter => ResourceManager.GetString("Main_MenuItem_HelpCenter", resourceCulture);
+        
+        public static string Main_MenuItem_Changelog => ResourceManager.GetString("Main_MenuItem_Changelog", resourceCulture);
+        
+        public static string Main_MenuItem_Feedback => ResourceManager.GetString("Main_MenuItem_Feedback", resourceCulture);
+        
+        public static string All_TextBlock_Settings => ResourceManager.GetString("All_TextBlock_Settings", resourceCulture);
+        
+        public static string All_TextBlock_About => ResourceManager.GetString("All_TextBlock_About", resourceCulture);
+        
+        public static string All_TextBlock_Password => ResourceManager.GetString("All_TextBlock_Password", resourceCulture);
+        
+        public static string All_Button_Cancel => ResourceManager.GetString("All_Button_Cancel", resourceCulture);
+        
+        public static string All_Button_Close => ResourceManager.GetString("All_Button_Close", resourceCulture);
+        
+        public static string All_MenuItem_Copy => ResourceManager.GetString("All_MenuItem_Copy", resourceCulture);
+        
+        public static string All_Hyperlink_OfficialWebsite => ResourceManager.GetString("All_Hyperlink_OfficialWebsite", resourceCulture);
+        
+        public static string All_Hyperlink_DownloadManual => ResourceManager.GetString("All_Hyperlink_DownloadManual", resourceCulture);
+        
+        public static string All_Hyperlink_ContactUs => ResourceManager.GetString("All_Hyperlink_ContactUs", resourceCulture);
+        
+        public static string Settings_Button_ClearFilter => ResourceManager.GetString("Settings_Button_ClearFilter", resourceCulture);
+        
+        public static string Settings_Button_Reset => ResourceManager.GetString("Settings_Button_Reset", resourceCulture);
+        
+        public static string Settings_TextBlock_Filter => ResourceManager.GetString("Settings_TextBlock_Filter", resourceCulture);
+        
+        public static string LogIn_TextBlock_Email => ResourceManager.GetString("LogIn_TextBlock_Email", resourceCulture);
+        
+        public static string LogIn_CheckBox_KeepMeLoggedIn => ResourceManager.GetString("LogIn_CheckBox_KeepMeLoggedIn", resourceCulture);
+        
+        public static string LogIn_Button_LogIn => ResourceManager.GetString("LogIn_Button_LogIn", resourceCulture);
+        
+        public static string LogIn_Hyperlink_FogotPassword => ResourceManager.GetString("LogIn_Hyperlink_FogotPassword", resourceCulture);
+        
+        public static string LogIn_Hyperlink_CreateAccount => ResourceManager.GetString("LogIn_Hyperlink_CreateAccount", resourceCulture);
+        
+        public static string SystemError_Button_TryAgain => ResourceManager.GetString("SystemError_Button_TryAgain", resourceCulture);
+        
+        public static string Apps_TextBlock_InstalledVersion => ResourceManager.GetString("Apps_TextBlock_InstalledVersion", resourceCulture);
+        
+        public static string Apps_Button_Buy => ResourceManager.GetString("Apps_Button_Buy", resourceCulture);
+        
+        public static string Apps_Button_Repair => ResourceManager.GetString("Apps_Button_Repair", resourceCulture);
+        
+        public static string Apps_Button_ResetAllSettings => ResourceManager.GetString("Apps_Button_ResetAllSettings", resourceCulture);
+        
+        public static string Apps_Button_Uninstall => ResourceManager.GetString("Apps_Button_Uninstall", resourceCulture);
+        
+        public static string Settings_General_TextBlock_Language => ResourceManager.GetString("Settings_General_TextBlock_Language", resourceCulture);
+        
+        public static string Settings_General_CheckBox_ShowTrayIcon => ResourceManager.GetString("Settings_General_CheckBox_ShowTrayIcon", resourceCulture);
+        
+        public static string Settings_General_CheckBox_ShowTaskbarIcon => ResourceManager.GetString("Settings_General_CheckBox_ShowTaskbarIcon", resourceCulture);
+        
+        public static string Settings_General_CheckBox_LaunchWhenSystemStart => ResourceManager.GetString("Settings_General_CheckBox_LaunchWhenSystemStart", resourceCulture);
+        
+        public static string Settings_General_CheckBox_LaunchMinimized => ResourceManager.GetString("Settings_General_CheckBox_LaunchMinimized", resourceCulture);
+        
+        public static string Settings_Proxy_CheckBox_UseProxy => ResourceManager.GetString("Settings_Proxy_CheckBox_UseProxy", resourceCulture);
+        
+        public static string Settings_Proxy_TextBlock_Host => ResourceManager.GetString("Settings_Proxy_TextBlock_Host", resourceCulture);
+        
+        public static string Settings_Proxy_TextBlock_Port => ResourceManager.GetString("Settings_Proxy_TextBlock_Port", resourceCulture);
+        
+        public static string Settings_Proxy_TextBlock_Login => ResourceManager.GetString("Settings_Proxy_TextBlock_Login", resourceCulture);
+        
+        public static string Settings_SettingsType_General => ResourceManager.GetString("Settings_SettingsType_General", resourceCulture);
+        
+        public static string Settings_SettingsType_Proxy => ResourceManager.GetString("Settings_SettingsType_Proxy", resourceCulture);
+        
         /// <summary>
         ///   Art is stored as bytes (no serialized Drawing types in the resources).
         /// </summary>
