@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using System.Windows.Markup;
 
 namespace JalriRen.ViewModels
 {
@@ -63,10 +62,8 @@ namespace JalriRen.ViewModels
 				throw new NullReferenceException(nameof(linkName));
 			}
 
-			// Leading "{}" escapes markup-extension syntax in case the text begins with a brace.
-			linkName = "{}" + linkName;
-
-			TextBlock result = (TextBlock)XamlReader.Parse(linkName);
+			// The text is the markup content of a TextBlock, its <a href> links becoming Hyperlinks.
+			TextBlock result = SystemFactory.GetFormattedPlainTextBlock(JalriRen.Properties.Resources.WindowTextMarkerFormatted + linkName);
 
 			// Every hyperlink in the parsed text is routed through GoUrl, so subclasses can
 			// override the navigation.

@@ -12,6 +12,7 @@ namespace JalriRen.Views
 			this.DataContext = _viewModel = de;
 			InitializeComponent();
 			_viewModel.OkRequested += () => _okButton.Focus();
+			_viewModel.FocusFilterRequested += () => _filterTextBox.Focus();
 			this.Loaded += (_, __) => _okButton.Focus();
 		}
 

@@ -3,7 +3,7 @@ using System.Windows;
 namespace JalriRen.Components.Infrastructure {
 	internal sealed class DialogResultBehavior : DependencyObject {
 		public static readonly DependencyProperty DialogResultProperty
-			= DependencyProperty.RegisterAttached(nameof(DialogResultProperty), typeof(bool?), typeof(DialogResultBehavior), new PropertyMetadata(OnDialogResultChanged));
+			= DependencyProperty.RegisterAttached("DialogResult", typeof(bool?), typeof(DialogResultBehavior), new PropertyMetadata(OnDialogResultChanged));
 
 		public static void SetDialogResult(Window window, bool? value)
 			=> window.SetValue(DialogResultProperty, value);

@@ -25,9 +25,10 @@ namespace JalriRen._modules.AppAnalytics
         public static string GetName(string module, string command)
         {
             // Only the first matching suffix is cut, so "MainViewModel" becomes "Main", not
-            // "MainView"; a name with none of these suffixes throws.
+            // "MainView"; a name with none of these suffixes throws. A command handler's name
+            // (BaseViewModel.LogAnalyticsEvent() passes its caller's) stands for its command.
             module = RemoveSuffix(module, "Module", "ViewModel", "Model");
-            command = RemoveSuffix(command, "Command");
+            command = RemoveSuffix(command, "Command", "_Execute_EventHandler", "_Execute");
 
             string key = GetMapKey(module, command);
             string name;

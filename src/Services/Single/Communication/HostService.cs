@@ -6,8 +6,9 @@ using System.Threading;
 namespace JalriRen.Services.Single.Communication
 {
     /// <summary>
-    /// Watches the launcher's action file and turns its text into events: "0" or "1" sets a fixed
-    /// program key and asks for an update, "{" asks to open the launcher.
+    /// Watches the launcher's action file and turns its text into events: "0" or "1" sets the key
+    /// of the spider or the checker (as in Apps_MainViewModel's catalogue) and asks for an update,
+    /// "{" asks to open the launcher.
     /// </summary>
     sealed class HostService : IHostService
     {
@@ -68,13 +69,13 @@ namespace JalriRen.Services.Single.Communication
 
             if (isOpen)
             {
-                UpdateKeyFromGuid(Guid.Parse("8d1d42c9-983d-537f-8265-244f8c33c1cd"));
+                UpdateKeyFromGuid(Guid.Parse("6ED805F2-E9CF-4D30-8F3D-44EC6899BDF8"));
                 return;
             }
 
             if (isClose)
             {
-                UpdateKeyFromGuid(Guid.Parse("108e205f-9af4-22a4-5791-456ead3a4c10"));
+                UpdateKeyFromGuid(Guid.Parse("C72E8F9B-CB37-4A59-B302-EA34E6C6D5C4"));
                 return;
             }
 

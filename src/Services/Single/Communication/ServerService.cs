@@ -530,14 +530,14 @@ namespace JalriRen.Services.Single.Communication
             return ErrorType.Unknown;
         }
         /// <summary>
-        /// The exception itself is not inspected. The error comes from the current internet state,
-        /// and if that state reports 0 the model is left without an error.
+        /// The exception itself is not inspected. The error comes from the current internet state;
+        /// when that reports none, the server was reached but the call failed (as License tells
+        /// the two apart), so the model gets ServerUnavailable.
         /// </summary>
         private void TranslateException(ResultModel model, Exception ex = null)
         {
             InternetResult internetResult = _webService.GET_InternetState();
-            if (internetResult.Error != 0)
-                model.Error = internetResult.Error;
+            model.Error = internetResult.Error != 0 ? internetResult.Error : ErrorType.ServerUnavailable;
         }
         /// <summary>
         /// The "N" format gives 32 hex digits without dashes. It is upper-cased for the server.

@@ -43,9 +43,9 @@ namespace JalriRen.Services.Single.Views {
         }
 
         public List<LangModel> GetLanguages() => new List<LangModel> {
-                new LangModel("pt-BR", "Português"),
-                new LangModel("ru-RU", "Русский"),
-                new LangModel("en-US", "English")
+                new LangModel("Português", "pt-BR"),
+                new LangModel("Русский", "ru-RU"),
+                new LangModel("English", "en-US")
             };
 
         /// <summary>

@@ -22,8 +22,9 @@ namespace JalriRen.ViewModels.Windows.Main
 
         #region Initialization
 
-        public SystemError_MainViewModel()
+        public SystemError_MainViewModel(IDownloadInstallerService downloadInstallerService)
         {
+            _downloadInstallerService = downloadInstallerService;
             // Every command handler logs an analytics event before it does its own work.
             TryAgainCommand = new RelayCommand(TryAgain_Execute_EventHandler);
             DownloadManualUrlCommand = new RelayCommand(DownloadManualUrl_Execute_EventHandler);

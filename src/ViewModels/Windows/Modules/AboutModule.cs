@@ -25,6 +25,15 @@ namespace JalriRen.ViewModels.Windows.Modules
             _changelogUrlCommand;
 
 
+        public AboutModule()
+        {
+            _lastNewsUrlCommand = new RelayCommand(LastNews_Execute);
+            _feedbackUrlCommand = new RelayCommand(Feedback_Execute);
+            _helpCenterCommand = new RelayCommand(HelpCenter_Execute);
+            _openAboutWindowCommand = new RelayCommand(OpenAbout_Execute);
+            _changelogUrlCommand = new RelayCommand(Changelog_Execute);
+        }
+
         private void LastNews_Execute(object commandData)
         {
             LogAnalyticsEvent();
