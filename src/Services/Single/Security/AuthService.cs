@@ -113,7 +113,7 @@ namespace JalriRen.Services.Single.Security
                 byte[] key = GetKey();
                 // A fresh random value is created for every login. It is stored as hex in _s.Key
                 // so that Initialize can pass the same bytes back to DecryptString.
-                byte[] testKey = _encryptService.Create().Item1;
+                byte[] testKey = _encryptService.Create().Item2;
 
                 _s.Stamp = EncryptoString(stamp, key, testKey);
                 _s.Key = Hex.FromBytes(testKey);
