@@ -93,6 +93,7 @@ static X509Certificate2 LoadOrCreateCertificate(string path)
 sealed class Service(Data data, string records)
 {
     public static readonly XNamespace V = "https://software-vendor.example", L = "https://launcher-service.example";
+    private readonly Lock _gate = new();
     private readonly List<string> _keys = [];
     private readonly Dictionary<string, User> _stamps = data.Users.SelectMany(u => (u.Stamps ?? []).Select(s => (s, u))).ToDictionary(x => x.s, x => x.u);
     private readonly HashSet<string> _devicesWithData = [];
@@ -100,7 +101,7 @@ sealed class Service(Data data, string records)
     /// <summary>The members of the reply's object, in the contract's order; null for an unknown operation.</summary>
     public object[] Answer(string op, XElement request)
     {
-        lock (this)
+        lock (_gate)
         {
             var record = new JsonObject { ["op"] = op, ["request"] = ToJson(request) };
             try { return Answer(op, request, record); }
@@ -140,7 +141,6 @@ sealed class Service(Data data, string records)
             case "license":
                 return [M("userId", user?.Id ?? 0), Error(user == null ? "AuthorizeError" : "NoLicense")];
             case "error":
-                return [];
             case "appAnalytics":
                 return [];
             case "deviceData":
@@ -165,7 +165,7 @@ sealed class Service(Data data, string records)
 
     public void Record(JsonObject record)
     {
-        lock (this)
+        lock (_gate)
         {
             record["time"] = DateTime.Now.ToString("O");
             Directory.CreateDirectory(Path.GetDirectoryName(records));
