@@ -59,7 +59,7 @@ namespace JalriRen.Tests
             var credentials = _server.Received("authenticate")["credentials"];
             Assert.Equal("tester@example.test", (string)credentials["email"]);
             Assert.Equal("tester-pass", (string)credentials["password"]);
-            Assert.Equal(ErrorType.None, result.Error);
+            Assert.Equal(ErrorType.ServerUnavailable, result.Error);
             Assert.False(_auth.IsLogIn);
             Assert.Equal(Langs.Str["EMPTY_LOGIN"], Assert.Throws<Exception>(() => _service.Authenticate("", "tester-pass")).Message);
         }
@@ -77,7 +77,9 @@ namespace JalriRen.Tests
             Assert.Equal(stamp, (string)_server.Received("authorize")["request"]["object"]["stamp"]);
             Assert.Equal(stamp, (string)_server.Received("products")["request"]["auth"]["stamp"]);
             Assert.Equal(stamp, (string)_server.Received("account")["request"]["auth"]["stamp"]);
-            Assert.Equal(ErrorType.None, authorise.Error);
+            Assert.Equal(ErrorType.ServerUnavailable, authorise.Error);
+            Assert.Equal(ErrorType.ServerUnavailable, products.Error);
+            Assert.Equal(ErrorType.ServerUnavailable, account.Error);
             Assert.Null(products.Apps);
             Assert.Null(account.Username);
             Assert.True(_auth.IsLogIn);
@@ -168,6 +170,7 @@ namespace JalriRen.Tests
 
                 Assert.Equal(-3, license.UserId);
                 Assert.Equal(nameof(ErrorType.ServerUnavailable), license.Error);
+                Assert.Equal(ErrorType.ServerUnavailable, version.Error);
                 Assert.Null(version.Version);
             }
             finally
