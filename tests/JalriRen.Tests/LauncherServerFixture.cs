@@ -39,7 +39,7 @@ namespace JalriRen.Tests
             _process = Process.Start(new ProcessStartInfo("dotnet", arguments) { UseShellExecute = false, RedirectStandardOutput = true });
             _process.BeginOutputReadLine();
 
-            for (var waited = Stopwatch.StartNew(); !Listening(); Thread.Sleep(200))
+            for (var waited = Stopwatch.StartNew(); !Listening() || !File.Exists(Path.Combine(_folder, "localhost.crt")); Thread.Sleep(200))
                 if (_process.HasExited || waited.Elapsed.TotalSeconds > 60)
                     throw new InvalidOperationException("The launcher server stand-in did not start");
 

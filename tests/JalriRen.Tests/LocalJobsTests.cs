@@ -27,14 +27,18 @@ namespace JalriRen.Tests
             var open = new AutoResetEvent(false);
             host.UpdateRequested += () => update.Set();
             host.OpenLauncherRequested += () => open.Set();
+            string actionFile = Paths.GetLauncherSettingPath("action", true);
+            File.WriteAllText(actionFile, "-");
             host.Start();
             Thread.Sleep(1000);
-            string actionFile = Paths.GetLauncherSettingPath("action", true);
 
+            // One byte written in place: the watcher never sees the file empty, as it could
+            // between a truncation and the write.
             void Write(string text)
             {
                 Thread.Sleep(300);
-                File.WriteAllText(actionFile, text);
+                using (var file = new FileStream(actionFile, FileMode.Open))
+                    file.WriteByte((byte)text[0]);
             }
 
             Write("1");
