@@ -1,8 +1,10 @@
 // Stand-in for the vendor's launcher server, which can't be had: the SOAP service (SelviViaSoap) the launcher
 // signs in, syncs and reports through, and the installer downloads. Its settings come from appsettings.json or
-// --Name=value arguments (Listen, Certificate, Data, Records, Soap:Login/Password, Download:Login/Password), its
-// users, products, versions and installers from the data file. Every call it receives is appended to the Records
-// file as a JSON line. It cannot sign its replies with the vendor's key, so the launcher refuses those it checks.
+// --Name=value arguments (Listen, Certificate, Data, Records, Soap:Login/Password, Download:Login/Password, Company),
+// its users, products, versions and installers from the data file. Every call it receives is appended to the Records
+// file as a JSON line. A served installer gets a [Setup] section appended that tells the installer stand-in what to
+// install: the product, the version for the asked OS and channel, and the Company whose folder the launcher looks in.
+// It cannot sign its replies with the vendor's key, so the launcher refuses those it checks.
 using System.Net;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -43,13 +45,15 @@ app.Map("/soap", async ctx =>
 // The launcher asks for ?key={guid}&action=install|update&OS=..&x86andx64=yes|no[&beta].
 app.Map("/download", async ctx =>
 {
-    if (!SignedIn(ctx, config.GetSection("Download"))) return;
     var query = ctx.Request.Query;
-    service.Record(new JsonObject { ["op"] = "download", ["request"] = new JsonObject(query.Select(q => KeyValuePair.Create(q.Key, (JsonNode)(string)q.Value))) });
+    service.Record(new JsonObject { ["op"] = "download", ["authorization"] = (string)ctx.Request.Headers.Authorization,
+        ["request"] = new JsonObject(query.Select(q => KeyValuePair.Create(q.Key, (JsonNode)(string)q.Value))) });
+    if (!SignedIn(ctx, config.GetSection("Download"))) return;
 
     string file = service.Installer(query["key"], query["action"]);
     if (file == null || !File.Exists(file = Path.GetFullPath(file, AppContext.BaseDirectory))) { ctx.Response.StatusCode = 404; return; }
-    await Results.File(file, "application/octet-stream", Path.GetFileName(file)).ExecuteAsync(ctx);
+    byte[] setup = Encoding.UTF8.GetBytes(service.Setup(query["key"], query["OS"], query.ContainsKey("beta"), config["Company"]));
+    await Results.Bytes([.. File.ReadAllBytes(file), .. setup], "application/octet-stream", Path.GetFileName(file)).ExecuteAsync(ctx);
 });
 
 app.Run();
@@ -163,6 +167,13 @@ sealed class Service(Data data, string records)
     /// <summary>The installer file of a product for an action (install, update), or null.</summary>
     public string Installer(string key, string action) => Product(key)?.Files.GetValueOrDefault(action ?? "");
 
+    /// <summary>The [Setup] section appended to a product's installer, read by the installer stand-in.</summary>
+    public string Setup(string key, string os, bool beta, string company)
+    {
+        var p = Product(key);
+        return $"\n[Setup]\nAppId={p.Guid.ToString().ToUpper()}\nAppName={p.Name}\nAppVersion={Version(p, os, beta)}\nCompany={company}\nFolder={p.Folder}\nExe={p.Exe}\n";
+    }
+
     public void Record(JsonObject record)
     {
         lock (_gate)
@@ -208,7 +219,7 @@ sealed class Service(Data data, string records)
 }
 
 sealed record Data(List<Product> Products, List<User> Users);
-sealed record Product(Guid Guid, string Name, Dictionary<string, Dictionary<string, string>> Versions, Dictionary<string, string> Files);
+sealed record Product(Guid Guid, string Name, string Folder, string Exe, Dictionary<string, Dictionary<string, string>> Versions, Dictionary<string, string> Files);
 sealed record Licence(bool HasLicense = false, bool HadLicense = false, bool HasTrial = false, int DaysLeft = 0);
 sealed record User(int Id, string Email, string Password, string Username, string SettingsFolder, bool IsUserNorritro, int MaxDevices,
     List<string> Stamps, Dictionary<Guid, Licence> Licences)
