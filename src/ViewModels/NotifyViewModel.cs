@@ -45,8 +45,9 @@ namespace JalriRen.ViewModels
 
 		protected void InvokeOnDispatcher(Action callback)
 		{
-			// Runs synchronously, and does nothing when there is no App instance.
-			App.Instance?.Dispatcher.Invoke(callback);
+			// Runs synchronously, and does nothing when there is no App instance. Send priority is what
+			// Invoke(Action) uses; this overload also exists in Mono's WindowsBase, which the tests run on.
+			App.Instance?.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, callback);
 		}
 
 		protected virtual void GoUrl(string url)
