@@ -64,7 +64,7 @@ namespace JalriRen.ViewModels
 			}
 
 			// The text is the markup content of a TextBlock, its <a href> links becoming Hyperlinks.
-			TextBlock result = SystemFactory.GetFormattedPlainTextBlock(JalriRen.Properties.Resources.WindowTextMarkerFormatted + linkName);
+			TextBlock result = SystemFactory.GetFormattedPlainTextBlock(linkName);
 
 			// Every hyperlink in the parsed text is routed through GoUrl, so subclasses can
 			// override the navigation.

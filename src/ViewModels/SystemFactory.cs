@@ -1,4 +1,3 @@
-using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 
@@ -12,20 +11,19 @@ namespace JalriRen.ViewModels
 		private const string PresentationNamespace = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
 
 		/// <summary>
-		/// Text that starts with Resources.WindowTextMarkerFormatted is markup: the inline content of
-		/// a TextBlock, in which &lt;a href="url"&gt;title&lt;/a&gt; becomes a Hyperlink. Any other
-		/// text is shown as it is.
+		/// The text is markup: the inline content of a TextBlock, in which
+		/// &lt;a href="url"&gt;title&lt;/a&gt; becomes a Hyperlink. A leading
+		/// Resources.WindowTextMarkerFormatted is dropped.
 		/// </summary>
 		public static TextBlock GetFormattedPlainTextBlock(string text)
 		{
 			string marker = Properties.Resources.WindowTextMarkerFormatted;
-
-			if (!text.StartsWith(marker))
+			if (text.StartsWith(marker))
 			{
-				return new TextBlock { Text = text, TextWrapping = TextWrapping.Wrap };
+				text = text.Substring(marker.Length);
 			}
 
-			string content = text.Substring(marker.Length)
+			string content = text
 				.Replace("<a href=", "<Hyperlink NavigateUri=")
 				.Replace("</a>", "</Hyperlink>");
 
