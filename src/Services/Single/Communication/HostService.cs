@@ -69,13 +69,13 @@ namespace JalriRen.Services.Single.Communication
 
             if (isOpen)
             {
-                UpdateKeyFromGuid(Guid.Parse("6ED805F2-E9CF-4D30-8F3D-44EC6899BDF8"));
+                UpdateKeyFromGuid(Guid.Parse(Config.AgsParserGuid));
                 return;
             }
 
             if (isClose)
             {
-                UpdateKeyFromGuid(Guid.Parse("C72E8F9B-CB37-4A59-B302-EA34E6C6D5C4"));
+                UpdateKeyFromGuid(Guid.Parse(Config.AgsAnalyzeGuid));
                 return;
             }
 
