@@ -42,8 +42,6 @@ namespace JalriRen
 
     internal static class ActionExtensions
     {
-        public static void Raise(this Action action) => action?.Invoke();
-
         public static void SafeInvoke(this Action action) => action?.Invoke();
     }
 }

@@ -61,11 +61,7 @@ namespace JalriRen.Services.Interfaces.Windows
 
     internal static class SystemIdentityReader
     {
-        public static ManagementObjectCollection a(ManagementObjectSearcher searcher)
-        {
-            using (searcher)
-                return searcher.Get();
-        }
+        public static ManagementObjectCollection a(ManagementObjectSearcher searcher) => WmiObjectReader.a(searcher);
     }
 
     /// <summary>

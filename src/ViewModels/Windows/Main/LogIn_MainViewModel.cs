@@ -95,7 +95,7 @@ namespace JalriRen.ViewModels.Windows.Main
 
             // Raised after the reset and before any check, so listeners run even when the attempt
             // is rejected.
-            LogInCommandInvoked.Raise();
+            LogInCommandInvoked.SafeInvoke();
 
             // One of the TextBoxes is empty.
             if (string.IsNullOrWhiteSpace(Email) || string.IsNullOrWhiteSpace(_passwordBox.Password))
