@@ -316,7 +316,7 @@ namespace JalriRen
             var reflect = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.SetField;
 
             type.InvokeMember("s_IdnScope", reflect, null, null, new object[] {UriIdnScope.None});
-            type.InvokeMember("_secureDomainChange", reflect, null, null, new object[] {false});
+            type.InvokeMember("s_IriParsing", reflect, null, null, new object[] {false});
         }
 
         private void SetTimeOutToolTip()
