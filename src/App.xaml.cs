@@ -273,8 +273,10 @@ namespace JalriRen
 
             session.LauncherIsBeta = ags.LauncherIsBeta;
             // The window starts minimized if either the command-line flag or the saved update
-            // setting asks for it.
+            // setting asks for it. The update's state applies to the first start after it only.
             session.StartMinimized = ags.StartMinimized || Setting.App.Update.MinimizedState;
+            Setting.App.Update.Reset();
+            Setting.App.SaveUpdate();
             session.StartupByWindows = ags.StartupByWindows;
         }
 
