@@ -56,6 +56,11 @@ namespace JalriRen
         public static string DownloadLogin { get { return StringResolver.Lookup(5468); } }
         public static string DownloadPassword { get { return StringResolver.Lookup(5461); } }
         /// <summary>
+        /// The vendor's RSA public key: it checks the server's signed replies and encrypts the
+        /// session file's key material for the products.
+        /// </summary>
+        public const string VendorPublicKey = @"<RSAKeyValue><Modulus>ynPHqLtnWAztXPxheRv9GshN2Tsxhwuz9xEqWSxkRPHzuaXbqwXDjLKpBf2CsiXwhaGwFJi0HdCUZjL0WqrWWT4w0AnEXPqOJFGzM5nWSPJ8yvGnVkxG5h60NmfCLpXmh4YCrVaAJFfm2jBhhRzhgg9hyKa3kj4SGVKL5AIoiS8=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
+        /// <summary>
         /// Product keys that the command line names as "-p Analyzer" (the checker) and
         /// "-p Анализатор" (the spider); the same keys as in Apps_MainViewModel's catalogue.
         /// </summary>

@@ -573,7 +573,7 @@ namespace JalriRen.Services.Single.Communication
                 byte[] responseBytes;
                 try
                 {
-                    RSA.FromXmlString(@"<RSAKeyValue><Modulus>ynPHqLtnWAztXPxheRv9GshN2Tsxhwuz9xEqWSxkRPHzuaXbqwXDjLKpBf2CsiXwhaGwFJi0HdCUZjL0WqrWWT4w0AnEXPqOJFGzM5nWSPJ8yvGnVkxG5h60NmfCLpXmh4YCrVaAJFfm2jBhhRzhgg9hyKa3kj4SGVKL5AIoiS8=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>");
+                    RSA.FromXmlString(Config.VendorPublicKey);
                     // The decrypted payload is compared as bytes, so the hex string in the reply
                     // must decode to a buffer of the same length as the challenge. Any difference
                     // in length or content throws.

@@ -200,14 +200,14 @@ namespace JalriRen.Services.Single.Security
 
             var rsaKeyInfo = new Session()
             {
-                Body = Convert.ToBase64String(_encryptService.EncryptStringToBytes(JsonConvert.SerializeObject(data), iv, key)),
+                Body = Convert.ToBase64String(_encryptService.EncryptStringToBytes(JsonConvert.SerializeObject(data), key, iv)),
             };
             // Only the small key material is encrypted with RSA using OAEP padding (the true
             // argument). The body uses the symmetric cipher, because RSA cannot encrypt data of
             // arbitrary length.
             using (var rsa = new RSACryptoServiceProvider())
             {
-                rsa.FromXmlString("norritro");
+                rsa.FromXmlString(Config.VendorPublicKey);
                 rsaKeyInfo.IV = Convert.ToBase64String(rsa.Encrypt(key, true));
                 rsaKeyInfo.Key = Convert.ToBase64String(rsa.Encrypt(iv, true));
             }
