@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 
 namespace JalriRen.Components.Helpers
 {
@@ -20,21 +19,6 @@ namespace JalriRen.Components.Helpers
         /// Case-insensitive comparison of codes.
         /// </summary>
         public static bool SameAs(this string value, string other) => string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
-
-        /// <summary>
-        /// False for a missing file and for a path that can't be checked.
-        /// </summary>
-        public static bool TryFileExist(this string path)
-        {
-            try
-            {
-                return File.Exists(path);
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-        }
 
         /// <summary>
         /// "common" with ".settings" gives "common.settings".

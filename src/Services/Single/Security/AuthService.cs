@@ -136,17 +136,14 @@ namespace JalriRen.Services.Single.Security
             Stamp = null;
             string path = GetFolder();
 
-            // After logout the session file exists and is empty when it was missing. Write errors
-            // are ignored so that logout itself never fails.
-            if (path.TryFileExist() == false)
+            // After logout the session file exists and is empty, so the products no longer find a
+            // stamp in it. Write errors are ignored so that logout itself never fails.
+            try
             {
-                try
-                {
-                    File.WriteAllText(path, String.Empty);
-                }
-                catch (Exception)
-                {
-                }
+                File.WriteAllText(path, String.Empty);
+            }
+            catch (Exception)
+            {
             }
         }
 
