@@ -83,7 +83,7 @@ namespace JalriRen.Views
 			ShowInTaskbar = true;
 			Show();
 			Activate();
-			ShowInTaskbar = false;
+			this.ShowTaskBarButton(Setting.User.General.ShowTaskbarIcon);
 		}
 
 		protected override void InitializeFitSize(bool isInitial)
