@@ -49,8 +49,8 @@ namespace JalriRen.Services.Single.Views {
             };
 
         /// <summary>
-        /// The registry value is returned upper-cased, for example "EN-US", while the fallback uses
-        /// the list spelling "en-US".
+        /// The registry value is returned as stored, for example "en-US", the list's spelling that
+        /// GetFirst matches.
         /// </summary>
         public string GetCurrent() {
             string lang = _GetCurrent();
@@ -122,7 +122,7 @@ namespace JalriRen.Services.Single.Views {
                     if (resource != null) {
                         string culture = (string)resource.GetValue("culture");
 
-                        return culture?.ToUpper();
+                        return culture;
                     }
                 }
             } catch {
