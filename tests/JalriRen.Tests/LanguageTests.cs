@@ -1,34 +1,54 @@
+using System;
 using System.Globalization;
 using System.Threading;
 using JalriRen.Properties;
 using JalriRen.Services.Single.Views;
+using Microsoft.Win32;
 using Xunit;
 
 namespace JalriRen.Tests
 {
-    public class LanguageTests
+    public class LanguageTests : IDisposable
     {
+        private readonly Thread _thread = Thread.CurrentThread;
+        private readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture, _uiCulture = Thread.CurrentThread.CurrentUICulture;
+
+        public void Dispose()
+        {
+            _thread.CurrentCulture = _culture;
+            _thread.CurrentUICulture = _uiCulture;
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = null;
+            Resources.Culture = Logs.Culture = null;
+        }
+
         [Fact]
         public void Texts_follow_the_culture_set_through_LangService()
         {
-            var thread = Thread.CurrentThread;
-            CultureInfo culture = thread.CurrentCulture, uiCulture = thread.CurrentUICulture;
             var langService = new LangService();
+            langService.SetCulture("ru-RU");
+            AssertTexts("Да", "Общие", "Ошибка JalriRen", "Да");
+            langService.SetCulture("pt-BR");
+            AssertTexts("Sim", "Geral", "Erro do JalriRen", "Sim");
+            langService.SetCulture("en-US");
+            AssertTexts("Yes", "General", "JalriRen error", "Yes");
+        }
+
+        [Fact]
+        public void Culture_chosen_at_install_is_taken_as_stored()
+        {
+            string subKey = @"Software\Norritro\Desktop_Launcher_" + Config.LauncherKey + @"\settings";
+            using (var key = Registry.CurrentUser.CreateSubKey(subKey)) key.SetValue("culture", "en-US");
             try
             {
+                var langService = new LangService();
+                Assert.Equal("en-US", langService.GetCurrent());
                 langService.SetCulture("ru-RU");
-                AssertTexts("Да", "Общие", "Ошибка JalriRen", "Да");
-                langService.SetCulture("pt-BR");
-                AssertTexts("Sim", "Geral", "Erro do JalriRen", "Sim");
-                langService.SetCulture("en-US");
-                AssertTexts("Yes", "General", "JalriRen error", "Yes");
+                langService.SetCulture(langService.GetCurrent());
+                Assert.Equal("en-US", _thread.CurrentUICulture.Name);
             }
             finally
             {
-                thread.CurrentCulture = culture;
-                thread.CurrentUICulture = uiCulture;
-                CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = null;
-                Resources.Culture = Logs.Culture = null;
+                Registry.CurrentUser.DeleteSubKeyTree(subKey);
             }
         }
 

@@ -1,8 +1,17 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using JalriRen.Autofac;
+using JalriRen.Models.Single.Communication;
 using JalriRen.Services.Single.Common;
 using JalriRen.Services.Single.JSON;
 using JalriRen.Services.Single.Security;
+using JalriRen.Types;
+using JalriRen.ViewModels.Windows.Main;
+using JalriRen.ViewModels.Windows.Main.Apps;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace JalriRen.Tests
@@ -95,6 +104,46 @@ namespace JalriRen.Tests
             next.Initialize();
             Assert.Equal("hwid-of-first-run", next.HWID);
             Assert.Equal(first.StampHWID, next.StampHWID);
+        }
+
+        // Behind the server's signature check, as MainModule.CommonGetMethod joins a sync's result: session file, then apps.
+        [Fact]
+        public void Sync_result_writes_the_session_for_the_products_and_gives_each_app_its_licence_state()
+        {
+            var auth = LogInKept(false);
+            auth.SaveSession("tester");
+            string path = Injection.Resolve<IPathService>().GetLauncherSettingPath("b.dat", true);
+            var session = Injection.Resolve<IJsonSerializeService>().DeserializeFile<JObject>(path);
+            int modulus = Convert.FromBase64String(XElement.Parse(Config.VendorPublicKey).Element("Modulus").Value).Length;
+            Assert.NotEmpty(Convert.FromBase64String((string)session["B"]));
+            Assert.Equal(modulus, Convert.FromBase64String((string)session["I"]).Length);
+            Assert.Equal(modulus, Convert.FromBase64String((string)session["K"]).Length);
+
+            auth.LogOut();
+            Assert.Equal(string.Empty, File.ReadAllText(path));
+
+            // As the stand-in's data.json lists them for tester@example.test; listed before, so nothing auto-installs here,
+            // and with the tray off the alert needs no window.
+            Setting.User.General.ShowTrayIcon = false;
+            Setting.App.ApplyInstance(x => x.AutoInstall.UnionWith(new[] { Config.AgsParserGuid, Config.AgsAnalyzeGuid }
+                .Select(g => new Guid(g).ToString())));
+            var apps = Injection.Resolve<Apps_MainViewModel>();
+            // The buttons state that each app's constructor posts to the dispatcher, which the tests don't have.
+            foreach (var app in apps.Apps)
+                typeof(App_ViewModel).GetProperty(nameof(App_ViewModel.Action)).SetValue(app, App_ViewModel.ActionState.Buttons);
+            apps.UpdateAppsFromModels(new List<AppModel>
+            {
+                new AppModel(Config.LauncherKey, false, false, false, 0, "2.3.0.0"),
+                new AppModel(new Guid(Config.AgsParserGuid), true, true, false, 0, "1.5.0.0"),
+                new AppModel(new Guid(Config.AgsAnalyzeGuid), false, false, true, 14, "3.1.0.0"),
+            }, "Tester");
+            var spider = apps.Apps.Single(a => a.AppType == AppType.NorritroSpider);
+            var checker = apps.Apps.Single(a => a.AppType == AppType.NorritroChecker);
+            Assert.Equal((true, false, 0), (spider.HasLicense, spider.HasTrial, spider.DaysLeft));
+            Assert.Equal((false, true, 14), (checker.HasLicense, checker.HasTrial, checker.DaysLeft));
+            Assert.Equal(Properties.Resources.Apps_TextBlock_LincenseExpires, spider.App.AccessExpiresLabel);
+            Assert.Equal(Properties.Resources.Apps_TextBlock_TrialExpires, checker.App.AccessExpiresLabel);
+            Assert.Equal(DateTime.Now.AddDays(14).ToString("dd.MM.yy"), checker.App.AccessExpiresDate);
         }
     }
 }
