@@ -8,6 +8,7 @@ using JalriRen.Models.Single.Communication;
 using JalriRen.Services.Single.Common;
 using JalriRen.Services.Single.JSON;
 using JalriRen.Services.Single.Security;
+using JalriRen.Services.Single.Views;
 using JalriRen.Types;
 using JalriRen.ViewModels.Windows.Main;
 using JalriRen.ViewModels.Windows.Main.Apps;
@@ -127,6 +128,9 @@ namespace JalriRen.Tests
             Setting.User.General.ShowTrayIcon = false;
             Setting.App.ApplyInstance(x => x.AutoInstall.UnionWith(new[] { Config.AgsParserGuid, Config.AgsAnalyzeGuid }
                 .Select(g => new Guid(g).ToString())));
+            // Mono sets the culture that ThreadHelper gives a new thread on the calling one, switching this thread to the
+            // app's culture halfway; it is taken up front, as the app's own threads have it.
+            Injection.Resolve<ILangService>().SetAppCulture(System.Threading.Thread.CurrentThread);
             var apps = Injection.Resolve<Apps_MainViewModel>();
             // The buttons state that each app's constructor posts to the dispatcher, which the tests don't have.
             foreach (var app in apps.Apps)
