@@ -292,10 +292,10 @@ namespace JalriRen
                 new RemoteCertificateValidationCallback(
                     (sender, certificate, chain, errors) => errors == SslPolicyErrors.None);
 
-            // TLS 1.0, 1.1 and 1.2 are enabled. Any protocol not in this set is not offered.
-            const SecurityProtocolType allNetworkProtocol = SecurityProtocolType.Tls |
-                                                            SecurityProtocolType.Tls11 |
-                                                            SecurityProtocolType.Tls12;
+            // TLS 1.2 and 1.3 are enabled. Any protocol not in this set, such as the deprecated TLS
+            // 1.0 and 1.1, is not offered.
+            const SecurityProtocolType allNetworkProtocol = SecurityProtocolType.Tls12 |
+                                                            SecurityProtocolType.Tls13;
 
             ServicePointManager.SecurityProtocol = allNetworkProtocol;
 
