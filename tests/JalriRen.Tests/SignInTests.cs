@@ -107,6 +107,27 @@ namespace JalriRen.Tests
             Assert.Equal(first.StampHWID, next.StampHWID);
         }
 
+        [Fact]
+        public void Sign_in_page_follows_a_language_switch_before_and_after_an_error()
+        {
+            Setting.InitializeSettings();
+            var logIn = Injection.Resolve<LogIn_MainViewModel>();
+            logIn.SetCultureChanged();
+            logIn.ReportError(ErrorType.LogIn_InvalidCredentials);
+            logIn.SetCultureChanged();
+            Assert.Equal(ErrorType.LogIn_InvalidCredentials, logIn.ErrorState.ErrorType);
+        }
+
+        [Fact]
+        public void Sync_progress_message_reaches_the_shown_panel()
+        {
+            var progress = Injection.Resolve<Progress_MainViewModel>();
+            var changed = new List<string>();
+            progress.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            progress.Message = Properties.Resources.Progress_TextBlock_SyncServer;
+            Assert.Equal(new[] { nameof(Progress_MainViewModel.Message) }, changed);
+        }
+
         // Behind the server's signature check, as MainModule.CommonGetMethod joins a sync's result: session file, then apps.
         [Fact]
         public void Sync_result_writes_the_session_for_the_products_and_gives_each_app_its_licence_state()

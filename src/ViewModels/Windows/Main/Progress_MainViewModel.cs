@@ -10,13 +10,12 @@ namespace JalriRen.ViewModels.Windows.Main
     {
         private string _message;
         /// <summary>
-        /// Setter only stores the value and raises no change notification, so a bound view does not
-        /// refresh on its own.
+        /// The setter raises a change notification, so a bound view shows the new message.
         /// </summary>
         public string Message
         {
             get { return _message; }
-            set { _message = value; }
+            set { SetProperty(ref _message, value); }
         }
 
     }
