@@ -71,10 +71,10 @@ namespace JalriRen.ViewModels.Windows.Modules
             _downloadInstallerService = downloadInstallerService;
             _deviceService = deviceService;
 
-            // The interval is 48 h 0 min 15 s, that is 172,815,000 ms. Each tick only calls
+            // The interval is 0 h 48 min 15 s, that is 2,895,000 ms. Each tick only calls
             // CheckSyncInterval, which does nothing unless the app list is shown and at least 180
             // s have passed since the last sync.
-            _timer = new Timer(new TimeSpan(hours: 48, minutes: 00, seconds: 15).TotalMilliseconds);
+            _timer = new Timer(new TimeSpan(hours: 00, minutes: 48, seconds: 15).TotalMilliseconds);
             _timer.Elapsed += OnTimerElapsed;
 
             // The progress panel is shown at construction so the window is never empty before
