@@ -107,7 +107,8 @@ namespace JalriRen._modules
                 return;
             }
 
-            q = Uri.UnescapeDataString(s);
+            // Split on the raw '&' and '=' first; each name and value is decoded once below.
+            q = s;
             l = q.Length;
             a = 0;
             z = true;
