@@ -160,9 +160,9 @@ namespace JalriRen._modules
 
         public static string GetWwwPrefix(string url)
         {
-            // Strings without this prefix are returned unchanged. Otherwise the first four
+            // Strings without the "www." prefix are returned unchanged. Otherwise the first four
             // characters are dropped.
-            if (!url.StartsWith("http", StringComparison.Ordinal))
+            if (!url.StartsWith("www.", StringComparison.Ordinal))
             {
                 return url;
             }

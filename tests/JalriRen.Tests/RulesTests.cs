@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using JalriRen._modules;
 using JalriRen._modules.AppAnalytics;
 using JalriRen.Services.Single.Views;
 using Xunit;
@@ -56,6 +57,20 @@ namespace JalriRen.Tests
             events.SetValue(ev, 0);
             Assert.Throws<ArgumentException>(() => Create("Payload", "client", "", events, null));
             Assert.Throws<ArgumentException>(() => Create("Payload", "client", "7", Array.CreateInstance(ev.GetType(), 0), null));
+        }
+
+        [Fact]
+        public void Query_values_are_decoded_once_and_only_a_www_prefix_is_taken_off_a_host()
+        {
+            var query = HttpUtils.ParseQuery("?q=a%26b%3Dc&p=1%2B1%25");
+            Assert.Equal(new[] { "q", "p" }, query.AllKeys);
+            Assert.Equal("a&b=c", query["q"]);
+            Assert.Equal("1+1%", query["p"]);
+
+            Assert.True(WebUtils.IsSameDomain("www.example.test", "example.test", false));
+            Assert.False(WebUtils.IsSameDomain("httpbin.test", "bin.test", false));
+            Assert.Equal(new[] { "www.example.test", "example.test" },
+                         WebUtils.GetCandidateUris(new Uri("https://www.example.test/"), false, true).Select(u => u.Host));
         }
 
         [Fact]
