@@ -525,10 +525,9 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			};
 			if (!state.HideInstalledVersion)
 			{
-				// ToString(4) throws if the version has fewer than four parts, and it is reached
-				// with a null version when the exe exists but has no file version and no registry
-				// entry.
-				state.InstalledVersion = this._installedVersion.ToString(4);
+				// The version is shown with the parts it has; it is null when the exe exists but has
+				// no file version and no registry entry.
+				state.InstalledVersion = this._installedVersion?.ToString();
 			}
 			if (!state.HideServerVersion)
 			{
