@@ -128,6 +128,30 @@ namespace JalriRen.Tests
             Assert.Equal(new[] { nameof(Progress_MainViewModel.Message) }, changed);
         }
 
+        // As the stand-in's data.json lists them for tester@example.test; listed before, so nothing auto-installs here,
+        // and with the tray off the alert needs no window.
+        private static Apps_MainViewModel AppList()
+        {
+            Setting.User.General.ShowTrayIcon = false;
+            Setting.App.ApplyInstance(x => x.AutoInstall.UnionWith(new[] { Config.AgsParserGuid, Config.AgsAnalyzeGuid }
+                .Select(g => new Guid(g).ToString())));
+            // Mono sets the culture that ThreadHelper gives a new thread on the calling one, switching this thread to the
+            // app's culture halfway; it is taken up front, as the app's own threads have it.
+            Injection.Resolve<ILangService>().SetAppCulture(System.Threading.Thread.CurrentThread);
+            var apps = Injection.Resolve<Apps_MainViewModel>();
+            // The buttons state that each app's constructor posts to the dispatcher, which the tests don't have.
+            foreach (var app in apps.Apps)
+                typeof(App_ViewModel).GetProperty(nameof(App_ViewModel.Action)).SetValue(app, App_ViewModel.ActionState.Buttons);
+            return apps;
+        }
+
+        private static void ListAsServed(Apps_MainViewModel apps) => apps.UpdateAppsFromModels(new List<AppModel>
+        {
+            new AppModel(Config.LauncherKey, false, false, false, 0, "2.3.0.0"),
+            new AppModel(new Guid(Config.AgsParserGuid), true, true, false, 0, "1.5.0.0"),
+            new AppModel(new Guid(Config.AgsAnalyzeGuid), false, false, true, 14, "3.1.0.0"),
+        }, "Tester");
+
         // Behind the server's signature check, as MainModule.CommonGetMethod joins a sync's result: session file, then apps.
         [Fact]
         public void Sync_result_writes_the_session_for_the_products_and_gives_each_app_its_licence_state()
@@ -144,24 +168,8 @@ namespace JalriRen.Tests
             auth.LogOut();
             Assert.Equal(string.Empty, File.ReadAllText(path));
 
-            // As the stand-in's data.json lists them for tester@example.test; listed before, so nothing auto-installs here,
-            // and with the tray off the alert needs no window.
-            Setting.User.General.ShowTrayIcon = false;
-            Setting.App.ApplyInstance(x => x.AutoInstall.UnionWith(new[] { Config.AgsParserGuid, Config.AgsAnalyzeGuid }
-                .Select(g => new Guid(g).ToString())));
-            // Mono sets the culture that ThreadHelper gives a new thread on the calling one, switching this thread to the
-            // app's culture halfway; it is taken up front, as the app's own threads have it.
-            Injection.Resolve<ILangService>().SetAppCulture(System.Threading.Thread.CurrentThread);
-            var apps = Injection.Resolve<Apps_MainViewModel>();
-            // The buttons state that each app's constructor posts to the dispatcher, which the tests don't have.
-            foreach (var app in apps.Apps)
-                typeof(App_ViewModel).GetProperty(nameof(App_ViewModel.Action)).SetValue(app, App_ViewModel.ActionState.Buttons);
-            apps.UpdateAppsFromModels(new List<AppModel>
-            {
-                new AppModel(Config.LauncherKey, false, false, false, 0, "2.3.0.0"),
-                new AppModel(new Guid(Config.AgsParserGuid), true, true, false, 0, "1.5.0.0"),
-                new AppModel(new Guid(Config.AgsAnalyzeGuid), false, false, true, 14, "3.1.0.0"),
-            }, "Tester");
+            var apps = AppList();
+            ListAsServed(apps);
             var spider = apps.Apps.Single(a => a.AppType == AppType.NorritroSpider);
             var checker = apps.Apps.Single(a => a.AppType == AppType.NorritroChecker);
             Assert.Equal((true, false, 0), (spider.HasLicense, spider.HasTrial, spider.DaysLeft));
@@ -169,6 +177,31 @@ namespace JalriRen.Tests
             Assert.Equal(Properties.Resources.Apps_TextBlock_LincenseExpires, spider.App.AccessExpiresLabel);
             Assert.Equal(Properties.Resources.Apps_TextBlock_TrialExpires, checker.App.AccessExpiresLabel);
             Assert.Equal(DateTime.Now.AddDays(14).ToString("dd.MM.yy"), checker.App.AccessExpiresDate);
+        }
+
+        // Behind the licence state that the sync gives: the checker's trial lets it start.
+        [Fact]
+        public void Product_exe_without_a_version_is_listed_as_installed_and_a_start_that_gives_no_process_is_reported()
+        {
+            Setting.InitializeSettings();
+            var apps = AppList();
+            var checker = apps.Apps.Single(a => a.AppType == AppType.NorritroChecker);
+            string exe = Injection.Resolve<IPathService>().GetAppPath(checker.Folder, checker.Exe);
+            Directory.CreateDirectory(Path.GetDirectoryName(exe));
+            // No program and no file version, with no uninstall entry to take one from; Mono can't start it.
+            File.WriteAllText(exe, "no program");
+            try
+            {
+                ListAsServed(apps);
+                Assert.Equal((false, (string)null, true), (checker.App.HideInstalledVersion, checker.App.InstalledVersion, checker.App.CanStart));
+
+                checker.StartCommand.Execute(null);
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => checker.Error.ErrorType == ErrorType.App_StartError, 10000));
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(exe), true);
+            }
         }
     }
 }

@@ -726,15 +726,10 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 				startInfo.Arguments = args;
 				startInfo.WorkingDirectory = this._workingDirectory;
 				Process process = ProcessHelper.StartProcess(startInfo);
-				// If no process object comes back, no error is shown and the view is not returned
-				// to buttons, so it stays on the launching status.
-				if (process == null)
-				{
-					return;
-				}
-				// Responding is read immediately after start. A process that has not yet shown a
-				// window, or has already exited, may be reported as a start error.
-				if (!process.Responding)
+				// No process object is a start error. Responding is read immediately after start:
+				// a process that has not yet shown a window, or has already exited, may be
+				// reported as a start error.
+				if (process == null || !process.Responding)
 				{
 					this.SetError(ErrorType.App_StartError);
 				}
