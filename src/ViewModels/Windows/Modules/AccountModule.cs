@@ -118,8 +118,8 @@ namespace JalriRen.ViewModels.Windows.Modules
         private void LogOut_Execute(object commandData)
         {
             LogAnalyticsEvent();
-            // Only refreshes command states through the main module; this method does not call the
-            // auth service itself.
+            // The main module's InvalidateCommands logs out through the auth service and shows the
+            // sign-in page; this method does not call the auth service itself.
             _mainModule.InvalidateCommands();
         }
 
