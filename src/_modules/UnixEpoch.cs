@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net;
 
 namespace JalriRen._modules
@@ -30,19 +31,23 @@ namespace JalriRen._modules
             request.Timeout = Consts.ScanConsts.RequestTimeout;
             try
             {
-                response = request.GetResponse() as HttpWebResponse;
-                if (response == null || response.StatusCode != HttpStatusCode.OK)
+                using (response = request.GetResponse() as HttpWebResponse)
                 {
-                    // A non-OK response, an exception or a timeout all give an offset of 0.
-                    return 0;
+                    if (response == null || response.StatusCode != HttpStatusCode.OK)
+                    {
+                        // A non-OK response, an exception or a timeout all give an offset of 0.
+                        return 0;
+                    }
+
+                    dateTimeNow = DateTime.UtcNow;
+                    // Positive when the local clock is behind the server. The Date header is the
+                    // server's clock; LastModified is the local time when a page has no
+                    // Last-Modified header.
+                    dt = DateTime.Parse(response.Headers[HttpResponseHeader.Date], CultureInfo.InvariantCulture).ToUniversalTime() - dateTimeNow;
+
+                    //если dt < 10 минут, то считаем, что разница со временем сервера - ноль
+                    return (dt.Ticks >= 600000000L) || (dt.Ticks <= -600000000L) ? (long) Math.Round(dt.TotalSeconds) : 0;
                 }
-
-                dateTimeNow = DateTime.UtcNow;
-                // Positive when the local clock is behind the server.
-                dt = response.LastModified.ToUniversalTime() - dateTimeNow;
-
-                //если dt < 10 минут, то считаем, что разница со временем сервера - ноль
-                return (dt.Ticks >= 600000000L) || (dt.Ticks <= -600000000L) ? (long) Math.Round(dt.TotalSeconds) : 0;
             }
             catch
             {
