@@ -222,7 +222,7 @@ namespace JalriRen.Services.Single.Common
                 {
                     if (sub.StartsWith(LanguageConstant.RegistryNetFramework))
                     {
-                        RegistryKey frameworkSubKey = rootKey.OpenSubKey(sub);
+                        using RegistryKey frameworkSubKey = rootKey.OpenSubKey(sub);
                         string version = (string)frameworkSubKey.GetValue(LanguageConstant.RegistryVersion, string.Empty);
                         string servicePack = frameworkSubKey.GetValue(LanguageConstant.RegistryServicePack, string.Empty).ToStringOrEmpty();
                         string install = frameworkSubKey.GetValue(LanguageConstant.RegistryInstall, string.Empty).ToStringOrEmpty();
@@ -254,7 +254,7 @@ namespace JalriRen.Services.Single.Common
                         {
                             string name = names[count];
 
-                            RegistryKey versionSubKey = frameworkSubKey.OpenSubKey(name);
+                            using RegistryKey versionSubKey = frameworkSubKey.OpenSubKey(name);
 
                             // When a subkey has no Version, servicePack keeps the value from the
                             // previous key, so the next check can use a stale service pack.
@@ -299,7 +299,9 @@ namespace JalriRen.Services.Single.Common
             {
                 // Takes the first instance with a non-empty value; a query or property error gives
                 // an empty string, never an exception.
-                using(ManagementObjectCollection.ManagementObjectEnumerator moc = new ManagementObjectSearcher(query).Get().GetEnumerator())
+                using(ManagementObjectSearcher searcher = new ManagementObjectSearcher(query))
+                using(ManagementObjectCollection collection = searcher.Get())
+                using(ManagementObjectCollection.ManagementObjectEnumerator moc = collection.GetEnumerator())
                 {
                     while (moc.MoveNext())
                     {
