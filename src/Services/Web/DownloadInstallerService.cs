@@ -122,7 +122,7 @@ namespace JalriRen.Services.Web
             if (!File.Exists(fileName))
                 return false;
 
-            var process = ProcessHelper.StartProcess(startInfo);
+            using var process = ProcessHelper.StartProcess(startInfo);
 
             if (process == null)
                 return false;
