@@ -49,10 +49,9 @@ namespace JalriRen.Services.Single.Communication
                 Thread.Sleep(25);
                 ParseAction(File.ReadAllText(_actionFilePath));
             }
-            catch (Exception) { } // File is busy
+            catch (Exception) { return; } // File is busy: the writer's next event reads it
 
-            // Also updated after a failed read, so a busy file still starts the 100 ms quiet
-            // window.
+            // Updated only after a read, so a busy file does not start the 100 ms quiet window.
             _lastTicks = ticks;
         }
 
