@@ -162,10 +162,9 @@ namespace JalriRen.ViewModels.Windows
             foreach (var item in _settings)
                 item.Value.Model.SetCultureChanged();
 
-            // Enumerating the View visits only items that pass the filter, so hidden items are not
-            // notified.
-            foreach (var item in SettingsTypes.View)
-                ((SettingsTypeItem)item).SetCultureChanged();
+            // The Source holds every item, so those the filter hides are notified too.
+            foreach (var item in (List<SettingsTypeItem>)SettingsTypes.Source)
+                item.SetCultureChanged();
         }
         private void OkCommandCommandExecute(object parameter)
         {
