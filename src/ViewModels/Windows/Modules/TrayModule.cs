@@ -89,7 +89,9 @@ namespace JalriRen.ViewModels.Windows.Modules
                 name = name.Insert(name.Length, " [Beta]");
 
             _notifyIcon.Text = name;
-            // Rebuilt on each culture change so the menu item captions use the current language.
+            // Rebuilt on each culture change so the menu item captions use the current language; the
+            // previous menu is disposed.
+            _notifyIcon.ContextMenuStrip?.Dispose();
             _notifyIcon.ContextMenuStrip = CreateTrayContextMenu();
         }
 
