@@ -145,10 +145,10 @@ namespace JalriRen.Tests
             return apps;
         }
 
-        private static void ListAsServed(Apps_MainViewModel apps) => apps.UpdateAppsFromModels(new List<AppModel>
+        private static void ListAsServed(Apps_MainViewModel apps, string spiderVersion = "1.5.0.0") => apps.UpdateAppsFromModels(new List<AppModel>
         {
             new AppModel(Config.LauncherKey, false, false, false, 0, "2.3.0.0"),
-            new AppModel(new Guid(Config.AgsParserGuid), true, true, false, 0, "1.5.0.0"),
+            new AppModel(new Guid(Config.AgsParserGuid), true, true, false, 0, spiderVersion),
             new AppModel(new Guid(Config.AgsAnalyzeGuid), false, false, true, 14, "3.1.0.0"),
         }, "Tester");
 
@@ -181,10 +181,11 @@ namespace JalriRen.Tests
 
         // Behind the licence state that the sync gives: the checker's trial lets it start.
         [Fact]
-        public void Product_exe_without_a_version_is_listed_as_installed_and_a_start_that_gives_no_process_is_reported()
+        public void Versions_of_any_length_are_listed_and_a_start_that_gives_no_process_is_reported()
         {
             Setting.InitializeSettings();
             var apps = AppList();
+            var spider = apps.Apps.Single(a => a.AppType == AppType.NorritroSpider);
             var checker = apps.Apps.Single(a => a.AppType == AppType.NorritroChecker);
             string exe = Injection.Resolve<IPathService>().GetAppPath(checker.Folder, checker.Exe);
             Directory.CreateDirectory(Path.GetDirectoryName(exe));
@@ -192,7 +193,9 @@ namespace JalriRen.Tests
             File.WriteAllText(exe, "no program");
             try
             {
-                ListAsServed(apps);
+                // A version of fewer than four parts is shown as it is.
+                ListAsServed(apps, spiderVersion: "1.5");
+                Assert.Equal("1.5", spider.App.ServerVersion);
                 Assert.Equal((false, (string)null, true), (checker.App.HideInstalledVersion, checker.App.InstalledVersion, checker.App.CanStart));
 
                 checker.StartCommand.Execute(null);

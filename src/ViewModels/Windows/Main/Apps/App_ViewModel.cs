@@ -534,7 +534,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 				state.ServerVersionLabel = this._isInstalled
 					? Resources.Apps_TextBlock_NewVersion
 					: Resources.Apps_TextBlock_CurrentVersion;
-				state.ServerVersion = this._lastVersion.ToString(4);
+				state.ServerVersion = this._lastVersion.ToString();
 			}
 			if (hasAccess)
 			{
