@@ -84,7 +84,8 @@ namespace JalriRen.ViewModels.Windows.Main
             _passwordBox = passwordBox;
         }
 
-        // ErrorState stays null until the first ReportError or attempt, so a culture change before then does nothing.
+        // ErrorState stays null until the first ReportError or attempt, so a culture change before
+        // then does nothing.
         public override void SetCultureChanged() => ErrorState?.SetCultureChanged();
 
         private void LogInCommand_Execute(object _)
