@@ -62,7 +62,7 @@ namespace JalriRen.ViewModels
 			{
 				// Brings the main window and the context window to the front before the dialog
 				// opens over them.
-				CloseWindows();
+				ActivateWindows();
 
 				var parameters = new DialogParameters();
 				// The content string is parsed as XAML markup, so it must be a valid TextBlock or
@@ -96,7 +96,7 @@ namespace JalriRen.ViewModels
 			// through the closed handler.
 			ThreadHelper.StartThread(() => InvokeOnDispatcher(() =>
 			{
-				CloseWindows();
+				ActivateWindows();
 
 				var parameters = new DialogParameters();
 				parameters.Content = CreateMessageTextBlock(contentRes());
@@ -153,7 +153,7 @@ namespace JalriRen.ViewModels
 			InvokeOnDispatcher(CommandManager.InvalidateRequerySuggested);
 		}
 
-		protected void CloseWindows()
+		protected void ActivateWindows()
 		{
 			App.Instance?.MainWindow?.Activate();
 			ContextWindow?.Activate();

@@ -67,7 +67,7 @@ namespace JalriRen.Views
 			this.Loaded += OnLoaded;
 		}
 
-		public void MoveFocusToNext()
+		public void Quit()
 		{
 			_preventClosing = false;
 
@@ -110,7 +110,7 @@ namespace JalriRen.Views
 			{
 				if (this.WindowState == WindowState.Minimized)
 				{
-					_viewModel.Modules.Tray.GetMainWindow();
+					_viewModel.Modules.Tray.ShowHideInfo();
 					this.Hide();
 				}
 			}
@@ -125,14 +125,14 @@ namespace JalriRen.Views
 		protected override void OnClosing(CancelEventArgs e)
 		{
 			base.OnClosing(e);
-			// While the tray icon is visible, closing only hides to the tray; MoveFocusToNext
+			// While the tray icon is visible, closing only hides to the tray; Quit
 			// clears the flag so Close really closes.
 			if (_preventClosing && _viewModel.Modules.Tray.Visible)
 			{
 				this.WindowState = WindowState.Minimized;
 				this.Hide();
 				e.Cancel         = true;
-				_viewModel.Modules.Tray.GetMainWindow();
+				_viewModel.Modules.Tray.ShowHideInfo();
 				return;
 			}
 
@@ -150,7 +150,7 @@ namespace JalriRen.Views
 		private void OnLoaded(object sender, RoutedEventArgs e)
 		{
 			ServiceLocator.AppAnalytics.Log(StringResolver.Lookup(3642), StringResolver.Lookup(3627), null);
-			_viewModel.Shutdown();
+			_viewModel.Start();
 		}
 	}
 }

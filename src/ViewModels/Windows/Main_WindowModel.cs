@@ -33,10 +33,9 @@ namespace JalriRen.ViewModels.Windows
 
 		#region Public Methods
 
-		public void Shutdown()
+		public void Start()
 		{
-			// Although the method is named Shutdown, it starts the update check, the host and the
-			// desktop alerts, in that order.
+			// Starts the update check, the host and the desktop alerts, in that order.
 			Modules.Main.StartCheckForUpdates();
 			Modules.Host.StartHost();
 

@@ -125,8 +125,8 @@ namespace JalriRen.ViewModels.Windows.Main
         /// <summary>
         /// Single throws unless exactly one app has the given type.
         /// </summary>
-        public bool GetAppByType(AppType appType)
-            => _apps.Single(x => x.AppType == appType).GetMainWindow();
+        public bool TryStartApp(AppType appType)
+            => _apps.Single(x => x.AppType == appType).TryStart();
 
         public override void SetCultureChanged()
         {
@@ -267,7 +267,7 @@ namespace JalriRen.ViewModels.Windows.Main
 
             void showAlert()
             {
-                CloseWindows();
+                ActivateWindows();
 
                 var dialogParameters = new DialogParameters();
                 dialogParameters.Content = CreateMessageTextBlock(alertXContent);

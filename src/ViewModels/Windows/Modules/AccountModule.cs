@@ -110,23 +110,23 @@ namespace JalriRen.ViewModels.Windows.Modules
         private void LogIn_Execute(object commandData)
         {
             LogAnalyticsEvent();
-            // Only closes windows through the main module; this method does not call the auth
-            // service itself.
-            _mainModule.CloseWindows();
+            // Only shows the sign-in page through the main module; this method does not call the
+            // auth service itself.
+            _mainModule.ShowLogInPage();
         }
 
         private void LogOut_Execute(object commandData)
         {
             LogAnalyticsEvent();
-            // The main module's InvalidateCommands logs out through the auth service and shows the
-            // sign-in page; this method does not call the auth service itself.
-            _mainModule.InvalidateCommands();
+            // The main module logs out through the auth service and shows the sign-in page; this
+            // method does not call the auth service itself.
+            _mainModule.LogOut();
         }
 
         private void Exit_Execute(object commandData)
         {
             LogAnalyticsEvent();
-            GetMainWindow().MoveFocusToNext();
+            GetMainWindow().Quit();
         }
 
         private void UpdateIsLogOut(bool isLogIn)

@@ -206,7 +206,7 @@ namespace JalriRen.ViewModels.Windows.Modules
         /// <summary>
         ///     Выход из аккаунта.
         /// </summary>
-        public new void InvalidateCommands()
+        public void LogOut()
         {
             //Выходим из аккаунта.
             _auth.LogOut();
@@ -218,21 +218,21 @@ namespace JalriRen.ViewModels.Windows.Modules
         /// <summary>
         ///     Отображение страницы авторизации.
         /// </summary>
-        public new void CloseWindows()
+        public void ShowLogInPage()
         {
             ShowLogIn();
         }
 
         /// <summary>
-        ///     При отображении панели приложений проверяет приложение данного типа, в остальных случаях возвращает False.
+        ///     При отображении панели приложений запускает приложение данного типа (или его обновление), в остальных случаях возвращает False.
         /// </summary>
         /// <param name="appType">Тип приложения.</param>
-        /// <returns>Результат проверки.</returns>
-        public bool IsAppAvailable(AppType appType)
+        /// <returns>Запущено ли приложение.</returns>
+        public bool TryStartApp(AppType appType)
         {
             // The DataContext cast is valid only because the Control check is evaluated first.
             // Other panels return false without touching their DataContext.
-            return Control is Apps_UserControl && ((Apps_MainViewModel)Control.DataContext).GetAppByType(appType);
+            return Control is Apps_UserControl && ((Apps_MainViewModel)Control.DataContext).TryStartApp(appType);
         }
 
         #endregion

@@ -44,10 +44,9 @@ namespace JalriRen.ViewModels.Windows.Modules
         }
 
         /// <summary>
-        /// Hides the base GetMainWindow with a different meaning: it shows the hide-info balloon
-        /// once, then turns the setting off and saves it.
+        /// Shows the hide-info balloon once, then turns the setting off and saves it.
         /// </summary>
-        public new void GetMainWindow()
+        public void ShowHideInfo()
         {
             // Cleared so a click on this balloon does not run an action left from an earlier tip.
             _tipClickedAction = null;
@@ -117,7 +116,7 @@ namespace JalriRen.ViewModels.Windows.Modules
 
         private void QuitLauncherMenuItem_Click(object sender, EventArgs e)
         {
-            base.GetMainWindow().MoveFocusToNext();
+            base.GetMainWindow().Quit();
         }
 
         private void NorritroSpiderMenuItem_Click(object sender, EventArgs e)
@@ -135,7 +134,7 @@ namespace JalriRen.ViewModels.Windows.Modules
         /// </summary>
         private void StartProcess(AppType appType)
         {
-            if (!_mainModule.IsAppAvailable(appType))
+            if (!_mainModule.TryStartApp(appType))
                 base.GetMainWindow().RefreshWindowState();
         }
 

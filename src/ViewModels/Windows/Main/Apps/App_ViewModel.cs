@@ -170,10 +170,10 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 		}
 
 		/// <summary>
-		/// This hides the base GetMainWindow. It returns true only when the product was launched.
-		/// An available update is started instead, but still returns false.
+		/// Returns true only when the product was launched. An available update is started
+		/// instead, but still returns false.
 		/// </summary>
-		public new bool GetMainWindow()
+		public bool TryStart()
 		{
 			if (!this.Action.HideButtons
 				&& this.App.CanStart)
