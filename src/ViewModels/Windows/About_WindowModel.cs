@@ -36,7 +36,7 @@ namespace JalriRen.ViewModels.Windows
 
 		public About_WindowModel()
 		{
-			_logoUrl = new RelayCommand(a => SomePageUrl());
+			_logoUrl = new RelayCommand(a => LogoUrl());
 			_officialWebsiteUrl = new RelayCommand(a => OfficialWebsiteUrl());
 
 			// Uses the entry assembly, so the version is the launcher executable's version.
@@ -50,7 +50,7 @@ namespace JalriRen.ViewModels.Windows
 
 		#region Methods
 
-		private void SomePageUrl()
+		private void LogoUrl()
 		{
 			// The logo and the website link open the same URL but log different action names.
 			LogAnalyticsEvent(JalriRen.Analytics.Log.ActionName.Click_Header_Logo);

@@ -81,8 +81,8 @@ namespace JalriRen.ViewModels.Windows
                 return new SettingsModel(viewModel, new ProxyUserControl(viewModel));
             });
 
-            FocusFilterCommand = new RelayCommand(OkCommandInvoke);
-            OkCommand = new RelayCommand(OkCommandCommandExecute);
+            FocusFilterCommand = new RelayCommand(FocusFilterCommandExecute);
+            OkCommand = new RelayCommand(OkCommandExecute);
             CopySelectedCommand = new RelayCommand(CopySelectedCommandExecute);
             ResetCommand = new RelayCommand(ResetCommandExecute);
             ClearFilterTextCommand = new RelayCommand(ClearFilterTextCommandExecute);
@@ -166,7 +166,7 @@ namespace JalriRen.ViewModels.Windows
             foreach (var item in (List<SettingsTypeItem>)SettingsTypes.Source)
                 item.SetCultureChanged();
         }
-        private void OkCommandCommandExecute(object parameter)
+        private void OkCommandExecute(object parameter)
         {
             LogAnalyticsEvent("Settings_Ok", SelectedSettingsType?.Item);
             
@@ -187,7 +187,7 @@ namespace JalriRen.ViewModels.Windows
             // Restores only the page on screen and needs a page to have been selected first.
             CurrentSettingsModel.Model.Reset();
         }
-        private void OkCommandInvoke(object parameter)
+        private void FocusFilterCommandExecute(object parameter)
         {
             FocusFilterRequested.Invoke();
         }

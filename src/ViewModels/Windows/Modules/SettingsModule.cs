@@ -27,7 +27,7 @@ namespace JalriRen.ViewModels.Windows.Modules
         /// Shows the settings dialog for the given type, then reapplies taskbar, tray and language
         /// options once it returns.
         /// </summary>
-        public void ApplySettingsType(SettingsType settingsType)
+        public void OpenSettings(SettingsType settingsType)
         {
             LogAnalyticsEvent("Open", settingsType);
 
@@ -61,7 +61,7 @@ namespace JalriRen.ViewModels.Windows.Modules
         private void OpenCommand_Execute(object par)
         {
             // The command parameter must be a boxed SettingsType, or the cast throws.
-            ApplySettingsType((SettingsType) par); 
+            OpenSettings((SettingsType) par); 
         }
     }
 }
