@@ -47,7 +47,7 @@ namespace JalriRen.Tests
 
         private string X86AndX64 => Injection.Resolve<IDeviceService>().WindowsSupport_v4_5_1() ? "yes" : "no";
 
-        private DownloadingResult Download(bool isUpdate = false) => _installer.Dowload(Spider, new DownloadModel(), isUpdate, Exe);
+        private DownloadingResult Download(bool isUpdate = false) => _installer.Download(Spider, new DownloadModel(), isUpdate, Exe);
 
         // The stand-in installs under the company it is told; the launcher's PathService uses the test host's.
         private void ServeForThisHost()
@@ -163,7 +163,7 @@ namespace JalriRen.Tests
         [Fact]
         public void Manual_download_link_carries_the_download_login_and_the_launchers_query()
         {
-            var link = new Uri(_installer.GetManualDowloadURL(Spider));
+            var link = new Uri(_installer.GetManualDownloadURL(Spider));
 
             Assert.Equal(Config.DownloadLogin + ":" + Config.DownloadPassword, link.UserInfo);
             Assert.Equal(new Uri(Config.DownloadURL), new Uri(link.GetComponents(UriComponents.SchemeAndServer | UriComponents.Path, UriFormat.UriEscaped)));

@@ -26,7 +26,7 @@ namespace JalriRen.Services.Web
             _authorizationHeader = Encode64($"{Config.DownloadLogin}:{Config.DownloadPassword}");
         }
 
-        public DownloadingResult Dowload(Guid appKey, DownloadModel downloadModel, bool isUpdate, string fileName)
+        public DownloadingResult Download(Guid appKey, DownloadModel downloadModel, bool isUpdate, string fileName)
         {
             if (appKey == Guid.Empty)
                 throw new ArgumentException(nameof(appKey));
@@ -52,7 +52,7 @@ namespace JalriRen.Services.Web
             }, tempPath);
         }
 
-        public string GetManualDowloadURL(Guid appKey)
+        public string GetManualDownloadURL(Guid appKey)
         {
             if (appKey == Guid.Empty)
                 throw new ArgumentException(nameof(appKey));

@@ -7,7 +7,7 @@ namespace JalriRen.Services.Web {
         /// <summary>
         /// The isUpdate flag marks an update download rather than a first install.
         /// </summary>
-        DownloadingResult Dowload(
+        DownloadingResult Download(
             Guid appKey,
             DownloadModel downloadModel,
             bool isUpdate,
@@ -16,7 +16,7 @@ namespace JalriRen.Services.Web {
         /// <summary>
         /// Gives a URL for downloading by hand when the automatic download fails.
         /// </summary>
-        string GetManualDowloadURL(Guid appKey);
+        string GetManualDownloadURL(Guid appKey);
 
         bool Install(string filePath);
         bool Uninstall(string uninstallerPath);

@@ -29,7 +29,7 @@ namespace JalriRen.Services.Single.Settings
         private readonly IJsonSerializeService _jsonService;
 
         /// <summary>Paths of user and user local setting folders.</summary>
-        private Dictionary<bool, string> _userUserFolderPaths;
+        private Dictionary<bool, string> _userFolderPaths;
 
         #endregion
 
@@ -192,7 +192,7 @@ namespace JalriRen.Services.Single.Settings
         {
             // Throws KeyNotFoundException if called before Initialize, because the dictionary is
             // null until then.
-            return _userUserFolderPaths[isLocal];
+            return _userFolderPaths[isLocal];
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace JalriRen.Services.Single.Settings
             // argument of GetUserFolder.
             paths[false] = _pathService.GetLauncherSettingFolderPath(false);
             paths[true] = _pathService.GetLauncherSettingFolderPath(true);
-            _userUserFolderPaths = paths;
+            _userFolderPaths = paths;
         }
 
         /// <summary>

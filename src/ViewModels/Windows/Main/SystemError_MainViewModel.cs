@@ -92,7 +92,7 @@ namespace JalriRen.ViewModels.Windows.Main
         private void DownloadManualUrl_Execute_EventHandler(object obj)
         {
             LogAnalyticsEvent();
-            GoUrl(_downloadInstallerService.GetManualDowloadURL(Config.LauncherKey));
+            GoUrl(_downloadInstallerService.GetManualDownloadURL(Config.LauncherKey));
         }
 
         private void ContactUsUrl_Execute_EventHandler(object obj)

@@ -513,7 +513,7 @@ namespace JalriRen.ViewModels.Windows.Modules
             InvokeOnDispatcher(() => Control = new DownloadProgress_UserControl(downloadModel));
 
             //Скачивание обновления.
-            var downloadResult = _downloadInstallerService.Dowload(Config.LauncherKey, downloadModel.Download, true, Config.LauncherExe);
+            var downloadResult = _downloadInstallerService.Download(Config.LauncherKey, downloadModel.Download, true, Config.LauncherExe);
 
             //Если не получилось скачать обновление, выводим сообщение об ошибке.
             if (!downloadResult.IsSuccessDownload)

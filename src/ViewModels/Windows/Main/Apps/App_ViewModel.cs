@@ -116,7 +116,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			this.SetContentState();
 			// The auto-install flag is read before the background thread starts. ClearSession then
 			// skips the install-and-start path for products listed in it.
-			bool needFI = Setting.App.Instance.AutoInstall.Contains(this.Guid.ToString());
+			bool isAutoInstall = Setting.App.Instance.AutoInstall.Contains(this.Guid.ToString());
 			if (!this.Action.HideButtons)
 			{
 				ThreadHelper.StartThread(() =>
@@ -133,7 +133,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 						Setting.Session.ProgramKey = Guid.Empty;
 						Setting.Session.Args = string.Empty;
 					}
-					this.ClearSession(needFI);
+					this.ClearSession(isAutoInstall);
 					// An outdated product that is not running is updated and then started if
 					// requested. A running one only gets an alert, shown once per latest version,
 					// because updating would replace files in use.
@@ -349,7 +349,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			ThreadHelper.StartThread(() =>
 			{
 				this.SetStatus(Resources.Apps_Status_TextBlock_Unistalling);
-				this.Unistall();
+				this.Uninstall();
 				IOHelper.TryRemove(this._pathService.GetAppFolderPath(this.Folder));
 				this.DownloadThenOrSuccessStart(this.TryUpdate(), false, null);
 			}, true);
@@ -387,13 +387,13 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 					}
 					this.SetError(ErrorType.None);
 					string settingFolderLocal = this._pathService.GetSettingFolderPath(this.Folder, true);
-					string settingFolderRotaming = this._pathService.GetSettingFolderPath(this.Folder, false);
+					string settingFolderRoaming = this._pathService.GetSettingFolderPath(this.Folder, false);
 					IOHelper.TryRemove(settingFolderLocal);
-					IOHelper.TryRemove(settingFolderRotaming);
+					IOHelper.TryRemove(settingFolderRoaming);
 					// TryRemove gives no result, so success is judged by whether either folder
 					// still exists.
 					if (Directory.Exists(settingFolderLocal)
-						|| Directory.Exists(settingFolderRotaming))
+						|| Directory.Exists(settingFolderRoaming))
 					{
 						this.SetError(ErrorType.App_RemoveAllSettingsError);
 						return;
@@ -432,7 +432,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 					}
 					ThreadHelper.StartThread(() =>
 					{
-						bool unistalled = false;
+						bool uninstalled = false;
 						// Error and state changes go through the dispatcher because this runs on a
 						// worker thread.
 						this.InvokeOnDispatcher(() =>
@@ -440,12 +440,12 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 							this.SetError(ErrorType.None);
 						});
 						this.SetStatus(Resources.Apps_Status_TextBlock_Unistalling);
-						unistalled = this.Unistall();
+						uninstalled = this.Uninstall();
 						this.InvokeOnDispatcher(() =>
 						{
 							this.SetAppState();
 							this.InitHideButtons();
-							if (!unistalled)
+							if (!uninstalled)
 							{
 								this.SetError(ErrorType.App_RemoveError);
 							}
@@ -464,7 +464,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 		private void OnDownloadManualUrlCommand(object param)
 		{
 			this.LogAnalyticsEvent("DownloadManualUrlCommand", this.AppType);
-			this.GoUrl(this._downloadInstallerService.GetManualDowloadURL(this.Guid));
+			this.GoUrl(this._downloadInstallerService.GetManualDownloadURL(this.Guid));
 		}
 
 		private void OnContactUsUrlCommand(object param)
@@ -656,11 +656,11 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			{
 				this.LogAnalyticsEvent("UpdateApp", this.AppType);
 			}
-			// A fresh DownloadModel is assigned before Dowload receives the backing field, so
-			// progress goes to the model the view is bound to.
+			// A fresh DownloadModel is assigned before the service's Download receives the backing
+			// field, so progress goes to the model the view is bound to.
 			this.Download = new DownloadModel();
 			this.InitDownloading();
-			DownloadingResult downloadingResult = this._downloadInstallerService.Dowload(
+			DownloadingResult downloadingResult = this._downloadInstallerService.Download(
 				this.Guid, this._download, isUpdate, this.Exe);
 			if (downloadingResult.IsSuccessDownload)
 			{
@@ -745,7 +745,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			});
 		}
 
-		private bool Unistall()
+		private bool Uninstall()
 		{
 			string uninstallString = this.GetUninstallString();
 			if (string.IsNullOrEmpty(uninstallString))
