@@ -26,7 +26,7 @@ namespace JalriRen
 {
     internal sealed partial class App : Application
     {
-        private sealed class AgsOptions
+        private sealed class ArgsOptions
         {
             [Option('p', "program")]
             public string Program { get; set; }
@@ -63,19 +63,19 @@ namespace JalriRen
                 // instance handle.
                 if (_singleApp.CanRunApp)
                 {
-                    var ags = GetOptions(args);
+                    var options = GetOptions(args);
 
                     SplashScreen splashScreen = null;
 
                     // There is no splash when Windows starts the app or it is asked to start
                     // minimized, so nothing flashes on screen.
-                    if (!ags.StartupByWindows && !ags.StartMinimized)
+                    if (!options.StartupByWindows && !options.StartMinimized)
                     {
                         splashScreen = new SplashScreen(GetSource());
                         splashScreen.Show(false, false);
                     }
 
-                    var app = new App(ags);
+                    var app = new App(options);
 
                     var mainWindow = new MainWindow(Injection.Resolve<ViewModels.Windows.Main_WindowModel>());
                     // The splash is closed at once, with no fade, as soon as the main window has
@@ -120,7 +120,7 @@ namespace JalriRen
             _singleApp?.Dispose();
         }
 
-        private App(AgsOptions ags)
+        private App(ArgsOptions options)
         {
             InitializeComponent();
 
@@ -130,7 +130,7 @@ namespace JalriRen
             // Setting.Session, Setting.App and Setting.User.
             Setting.InitializeSettings();
 
-            InitSession(ags);
+            InitSession(options);
 
             ApplyLanguageSettings();
 
@@ -160,11 +160,11 @@ namespace JalriRen
             return $"{source}.{Formats.Jpg}";
         }
 
-        private static AgsOptions GetOptions(string[] args)
+        private static ArgsOptions GetOptions(string[] args)
         {
-            var ags = new AgsOptions();
-            Parser.Default.ParseArguments(() => ags, args);
-            return ags;
+            var options = new ArgsOptions();
+            Parser.Default.ParseArguments(() => options, args);
+            return options;
         }
 
         private void OnDispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
@@ -247,37 +247,37 @@ namespace JalriRen
             });
         }
 
-        private void InitSession(AgsOptions ags)
+        private void InitSession(ArgsOptions options)
         {
             // A null options object is treated as fatal and goes to the unhandled-exception path.
-            if (ags == null) throw new Exception("Arguments or Settings are missing");
+            if (options == null) throw new Exception("Arguments or Settings are missing");
 
             var session = Setting.Session;
 
-            if (!string.IsNullOrEmpty(ags.Program))
+            if (!string.IsNullOrEmpty(options.Program))
             {
-                var prog = ags.Program;
+                var prog = options.Program;
                 // Only these two program names are recognized. For any other value, both the
                 // program key and Args are left unchanged.
                 if (prog == "Analyzer")
                 {
-                    session.ProgramKey = new Guid(Config.AgsAnalyzeGuid);
-                    session.Args = ags.Args;
+                    session.ProgramKey = new Guid(Config.ArgsAnalyzeGuid);
+                    session.Args = options.Args;
                 }
                 else if (prog == "Анализатор")
                 {
-                    session.ProgramKey = new Guid(Config.AgsParserGuid);
-                    session.Args = ags.Args;
+                    session.ProgramKey = new Guid(Config.ArgsParserGuid);
+                    session.Args = options.Args;
                 }
             }
 
-            session.LauncherIsBeta = ags.LauncherIsBeta;
+            session.LauncherIsBeta = options.LauncherIsBeta;
             // The window starts minimized if either the command-line flag or the saved update
             // setting asks for it. The update's state applies to the first start after it only.
-            session.StartMinimized = ags.StartMinimized || Setting.App.Update.MinimizedState;
+            session.StartMinimized = options.StartMinimized || Setting.App.Update.MinimizedState;
             Setting.App.Update.Reset();
             Setting.App.SaveUpdate();
-            session.StartupByWindows = ags.StartupByWindows;
+            session.StartupByWindows = options.StartupByWindows;
         }
 
         private void NetworkManager()

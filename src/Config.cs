@@ -64,8 +64,8 @@ namespace JalriRen
         /// Product keys that the command line names as "-p Analyzer" (the checker) and
         /// "-p Анализатор" (the spider); the same keys as in Apps_MainViewModel's catalogue.
         /// </summary>
-        public const string AgsAnalyzeGuid = "C72E8F9B-CB37-4A59-B302-EA34E6C6D5C4";
-        public const string AgsParserGuid = "6ED805F2-E9CF-4D30-8F3D-44EC6899BDF8";
+        public const string ArgsAnalyzeGuid = "C72E8F9B-CB37-4A59-B302-EA34E6C6D5C4";
+        public const string ArgsParserGuid = "6ED805F2-E9CF-4D30-8F3D-44EC6899BDF8";
         /// <summary>
         /// The proxy of the user's settings; null means the system's default.
         /// </summary>

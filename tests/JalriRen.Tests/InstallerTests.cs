@@ -25,7 +25,7 @@ namespace JalriRen.Tests
     public class InstallerTests
     {
         private const string Folder = "NorritroSpider", Exe = "NorritroSpider.exe";
-        private static readonly Guid Spider = new Guid(Config.AgsParserGuid);
+        private static readonly Guid Spider = new Guid(Config.ArgsParserGuid);
         private static readonly string UninstallKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\NORRITRO_" + Spider.ToString().ToUpper();
         // The installer stand-in as the server keeps it, before it appends a product's [Setup].
         private static readonly string Installer = typeof(InstallerTests).Assembly

@@ -133,7 +133,7 @@ namespace JalriRen.Tests
         private static Apps_MainViewModel AppList()
         {
             Setting.User.General.ShowTrayIcon = false;
-            Setting.App.ApplyInstance(x => x.AutoInstall.UnionWith(new[] { Config.AgsParserGuid, Config.AgsAnalyzeGuid }
+            Setting.App.ApplyInstance(x => x.AutoInstall.UnionWith(new[] { Config.ArgsParserGuid, Config.ArgsAnalyzeGuid }
                 .Select(g => new Guid(g).ToString())));
             // Mono sets the culture that ThreadHelper gives a new thread on the calling one, switching this thread to the
             // app's culture halfway; it is taken up front, as the app's own threads have it.
@@ -148,8 +148,8 @@ namespace JalriRen.Tests
         private static void ListAsServed(Apps_MainViewModel apps, string spiderVersion = "1.5.0.0") => apps.UpdateAppsFromModels(new List<AppModel>
         {
             new AppModel(Config.LauncherKey, false, false, false, 0, "2.3.0.0"),
-            new AppModel(new Guid(Config.AgsParserGuid), true, true, false, 0, spiderVersion),
-            new AppModel(new Guid(Config.AgsAnalyzeGuid), false, false, true, 14, "3.1.0.0"),
+            new AppModel(new Guid(Config.ArgsParserGuid), true, true, false, 0, spiderVersion),
+            new AppModel(new Guid(Config.ArgsAnalyzeGuid), false, false, true, 14, "3.1.0.0"),
         }, "Tester");
 
         // Behind the server's signature check, as MainModule.CommonGetMethod joins a sync's result: session file, then apps.

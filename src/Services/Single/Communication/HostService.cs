@@ -68,13 +68,13 @@ namespace JalriRen.Services.Single.Communication
 
             if (isOpen)
             {
-                UpdateKeyFromGuid(Guid.Parse(Config.AgsParserGuid));
+                UpdateKeyFromGuid(Guid.Parse(Config.ArgsParserGuid));
                 return;
             }
 
             if (isClose)
             {
-                UpdateKeyFromGuid(Guid.Parse(Config.AgsAnalyzeGuid));
+                UpdateKeyFromGuid(Guid.Parse(Config.ArgsAnalyzeGuid));
                 return;
             }
 
