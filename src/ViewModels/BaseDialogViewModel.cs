@@ -33,7 +33,7 @@ namespace JalriRen.ViewModels
         /// <summary>
         /// Closing sets the result to false, the same result as a cancel.
         /// </summary>
-        private void Close(object dv)
+        private void Close(object parameter)
         {
             DialogResult = false;
         }

@@ -15,9 +15,9 @@ namespace JalriRen.Views
     sealed class AboutWindow : BaseWindow, System.Windows.Markup.IComponentConnector
     {
         private readonly About_WindowModel _viewModel;
-        public AboutWindow(About_WindowModel ce)
+        public AboutWindow(About_WindowModel viewModel)
         {
-            DataContext = _viewModel = ce;
+            DataContext = _viewModel = viewModel;
             this.InitializeComponent();
         }
         

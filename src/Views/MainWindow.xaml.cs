@@ -16,9 +16,9 @@ namespace JalriRen.Views
 		private bool _preventClosing = true;
 
 
-		public MainWindow(ViewModels.Windows.Main_WindowModel cw)
+		public MainWindow(ViewModels.Windows.Main_WindowModel viewModel)
 		{
-			DataContext = _viewModel = cw;
+			DataContext = _viewModel = viewModel;
 
 			InitializeComponent();
 

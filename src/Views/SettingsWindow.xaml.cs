@@ -7,9 +7,9 @@ namespace JalriRen.Views
 	{
 		readonly ViewModels.Windows.Settings_WindowModel _viewModel;
 
-		public SettingsWindow(ViewModels.Windows.Settings_WindowModel de)
+		public SettingsWindow(ViewModels.Windows.Settings_WindowModel viewModel)
 		{
-			this.DataContext = _viewModel = de;
+			this.DataContext = _viewModel = viewModel;
 			InitializeComponent();
 			_viewModel.OkRequested += () => _okButton.Focus();
 			_viewModel.FocusFilterRequested += () => _filterTextBox.Focus();

@@ -48,14 +48,14 @@ namespace JalriRen.Components.Helpers
       if (screenX < WpfScreenHelper.Screen.AllScreensLeft)
         screenX = WpfScreenHelper.Screen.AllScreensLeft;
 
-      double flawOnTheBottom = WpfScreenHelper.Screen.AllScreensTop + WpfScreenHelper.Screen.SystemHeight;
-      double flawOnTheRight = WpfScreenHelper.Screen.AllScreensLeft + WpfScreenHelper.Screen.SystemWidth;
+      double bottomEdge = WpfScreenHelper.Screen.AllScreensTop + WpfScreenHelper.Screen.SystemHeight;
+      double rightEdge = WpfScreenHelper.Screen.AllScreensLeft + WpfScreenHelper.Screen.SystemWidth;
 
-      if (screenY + height > flawOnTheBottom)
-        screenY = flawOnTheBottom - height;
+      if (screenY + height > bottomEdge)
+        screenY = bottomEdge - height;
 
-      if (screenX + width > flawOnTheRight)
-        screenX = flawOnTheRight - width;
+      if (screenX + width > rightEdge)
+        screenX = rightEdge - width;
 
       window.WindowState = WindowState.Normal;
 

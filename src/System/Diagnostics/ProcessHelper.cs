@@ -24,9 +24,9 @@ namespace System.Diagnostics
             catch (System.ComponentModel.Win32Exception)
             {
             }
-            catch (Exception k)
+            catch (Exception ex)
             {
-                MessageBox.Show(k.Message, StringResolver.Lookup(5347), MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show(ex.Message, StringResolver.Lookup(5347), MessageBoxButton.OK, MessageBoxImage.Hand);
             }
             // This mutates the caller's ProcessStartInfo, so the change persists after the call
             // returns.
@@ -39,9 +39,9 @@ namespace System.Diagnostics
             catch (System.ComponentModel.Win32Exception)
             {
             }
-            catch (Exception m)
+            catch (Exception ex)
             {
-                MessageBox.Show(m.Message, StringResolver.Lookup(5347), MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show(ex.Message, StringResolver.Lookup(5347), MessageBoxButton.OK, MessageBoxImage.Hand);
             }
             return null;
         }

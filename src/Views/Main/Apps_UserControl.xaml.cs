@@ -10,9 +10,9 @@ namespace JalriRen.Views.Main
 		/// The view model is set as DataContext before InitializeComponent, so bindings resolve
 		/// against it.
 		/// </summary>
-		public Apps_UserControl(ViewModels.Windows.Main.Apps_MainViewModel dj)
+		public Apps_UserControl(ViewModels.Windows.Main.Apps_MainViewModel viewModel)
 		{
-			DataContext = _viewModel = dj;
+			DataContext = _viewModel = viewModel;
 			InitializeComponent();
 		}
 	}

@@ -14,11 +14,11 @@ namespace JalriRen.Views.Main
     {
         private readonly DownloadProgress_MainViewModel _viewModel;
 
-        public DownloadProgress_UserControl(DownloadProgress_MainViewModel dk)
+        public DownloadProgress_UserControl(DownloadProgress_MainViewModel viewModel)
         {
             // DataContext is set before InitializeComponent so bindings created while loading the
             // XAML resolve against this view model straight away.
-            DataContext = _viewModel = dk;
+            DataContext = _viewModel = viewModel;
 
             InitializeComponent();
         }

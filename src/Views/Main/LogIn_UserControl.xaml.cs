@@ -15,9 +15,9 @@ namespace JalriRen.Views.Main
     {
         private readonly LogIn_MainViewModel _viewModel;
 
-        public LogIn_UserControl(LogIn_MainViewModel dl)
+        public LogIn_UserControl(LogIn_MainViewModel viewModel)
         {
-            DataContext = _viewModel = dl;
+            DataContext = _viewModel = viewModel;
 
             InitializeComponent();
 

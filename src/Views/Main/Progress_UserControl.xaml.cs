@@ -14,11 +14,11 @@ namespace JalriRen.Views.Main
     {
         private readonly Progress_MainViewModel _viewModel;
 
-        public Progress_UserControl(Progress_MainViewModel dp)
+        public Progress_UserControl(Progress_MainViewModel viewModel)
         {
             // DataContext is assigned before InitializeComponent so the XAML bindings find the
             // view model on first load.
-            DataContext = _viewModel = dp;
+            DataContext = _viewModel = viewModel;
 
             InitializeComponent();
         }

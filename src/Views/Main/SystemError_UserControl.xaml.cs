@@ -13,15 +13,15 @@ namespace JalriRen.Views.Main
     /// </summary>
     internal sealed partial class SystemError_UserControl : UserControl
     {
-        public SystemError_UserControl(SystemError_MainViewModel dq)
+        public SystemError_UserControl(SystemError_MainViewModel viewModel)
         {
-            DataContext = dq;
+            DataContext = viewModel;
 
             InitializeComponent();
 
             // Only a ServerUnavailable error triggers an automatic retry; other errors wait for
             // the user.
-            if (dq.Error.ErrorType != Types.ErrorType.ServerUnavailable) return;
+            if (viewModel.Error.ErrorType != Types.ErrorType.ServerUnavailable) return;
 
             SessionSettings session = Setting.Session;
 
@@ -32,7 +32,7 @@ namespace JalriRen.Views.Main
             if (connectionErrorsCount > 2) return;
 
             // Retrying on Loaded runs it after the error screen is shown.
-            Loaded += (sender, e) => dq.TryAgainCommand.Execute(null);
+            Loaded += (sender, e) => viewModel.TryAgainCommand.Execute(null);
         }
     }
 }

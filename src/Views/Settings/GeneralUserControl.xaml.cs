@@ -14,11 +14,11 @@ namespace JalriRen.Views.Settings
     {
         private readonly General_SettingsViewModel _viewModel;
 
-        public GeneralUserControl(General_SettingsViewModel dt)
+        public GeneralUserControl(General_SettingsViewModel viewModel)
         {
             // DataContext is set before InitializeComponent so bindings resolve against this view
             // model during XAML loading.
-            DataContext = _viewModel = dt;
+            DataContext = _viewModel = viewModel;
 
             InitializeComponent();
         }

@@ -14,10 +14,10 @@ namespace JalriRen.Views.Settings
     {
         private readonly Proxy_SettingsViewModel _viewModel;
 
-        public ProxyUserControl(Proxy_SettingsViewModel du)
+        public ProxyUserControl(Proxy_SettingsViewModel viewModel)
         {
             // DataContext is set before the XAML loads so its bindings see this view model.
-            DataContext = _viewModel = du;
+            DataContext = _viewModel = viewModel;
 
             InitializeComponent();
 

@@ -62,17 +62,17 @@ namespace JalriRen.Services.Single.Communication
 
             // Matches are exact and case-sensitive; any other text, including surrounding
             // whitespace, is ignored.
-            var isOpen = data.Equals("0");
-            var isClose = data.Equals("1");
+            var isSpider = data.Equals("0");
+            var isChecker = data.Equals("1");
             var isLauncher = data.Equals("{");
 
-            if (isOpen)
+            if (isSpider)
             {
                 UpdateKeyFromGuid(Guid.Parse(Config.ArgsParserGuid));
                 return;
             }
 
-            if (isClose)
+            if (isChecker)
             {
                 UpdateKeyFromGuid(Guid.Parse(Config.ArgsAnalyzeGuid));
                 return;

@@ -9,21 +9,21 @@ namespace JalriRen.Services.Single.Settings {
     internal sealed class AutostartRegService : IAutostartRegService {
 
         private readonly IPathService _pathService;
-        private readonly GeneralSettings _s;
+        private readonly GeneralSettings _generalSettings;
 
         /// <summary>
         /// The settings are captured once at construction, and ApplyLaunchSettings reads their
         /// current flags.
         /// </summary>
-        public AutostartRegService(IPathService ob) {
-            _pathService = ob;
-            _s = Setting.User.General;
+        public AutostartRegService(IPathService pathService) {
+            _pathService = pathService;
+            _generalSettings = Setting.User.General;
         }
 
         public void ApplyLaunchSettings() {
             try {
                 using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true)) {
-                    if (_s.LaunchWhenSystemStart) {
+                    if (_generalSettings.LaunchWhenSystemStart) {
                         // Falls back to the running executable when the dedicated launcher
                         // executable is absent.
                         string path = _pathService.GetAppPath("_s_pcl", "PNpcl.exe");
@@ -36,7 +36,7 @@ namespace JalriRen.Services.Single.Settings {
                         // quotes.
                         path = "\"" + path + "\"";
 
-                        if (_s.LaunchMinimized) {
+                        if (_generalSettings.LaunchMinimized) {
                             path = path + " -m";
                         }
 

@@ -99,8 +99,8 @@ namespace JalriRen.Services.Single.Views {
         /// The thread culture must be set before LoadLanguage so that resources load for the new
         /// culture.
         /// </summary>
-        private void _SetCurrentCultureInfo(string ny) {
-            _currentCultureInfo = new CultureInfo(ny);
+        private void _SetCurrentCultureInfo(string culture) {
+            _currentCultureInfo = new CultureInfo(culture);
 
             SetAppCulture(System.Threading.Thread.CurrentThread);
             LangHelper.LoadLanguage(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));

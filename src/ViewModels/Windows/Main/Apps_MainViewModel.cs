@@ -226,7 +226,7 @@ namespace JalriRen.ViewModels.Windows.Main
                 }
             }
 
-            string replaceM(string text, string header)
+            string getAlertText(string text, string header)
             {
                 // The key is text + feature + header, e.g. the DeskHeader prefix + Feature_Spider
                 // + StrPath_URL gives the tray link for Spider. The result is assumed present; a
@@ -243,12 +243,12 @@ namespace JalriRen.ViewModels.Windows.Main
 
             void setAlertTexts()
             {
-                deskHeader = replaceM(Constants.AlertStrs.StrPath_DeskHeader, Constants.Header_Desk);
-                deskContent = replaceM(Constants.AlertStrs.StrPath_DeskHeader, Constants.AlertStrs.StrPath_DeskContent);
-                deskTargetURL = replaceM(Constants.AlertStrs.StrPath_DeskHeader, Constants.AlertStrs.StrPath_URL);
-                alertHeader = replaceM(Constants.AlertStrs.StrPath_AlertHeader, Constants.Header_Desk);
-                alertXContent = replaceM(Constants.AlertStrs.StrPath_AlertHeader, Constants.AlertStrs.StrPath_AlertXContent);
-                alertTargetURL = replaceM(Constants.AlertStrs.StrPath_AlertHeader, Constants.AlertStrs.StrPath_URL);
+                deskHeader = getAlertText(Constants.AlertStrs.StrPath_DeskHeader, Constants.Header_Desk);
+                deskContent = getAlertText(Constants.AlertStrs.StrPath_DeskHeader, Constants.AlertStrs.StrPath_DeskContent);
+                deskTargetURL = getAlertText(Constants.AlertStrs.StrPath_DeskHeader, Constants.AlertStrs.StrPath_URL);
+                alertHeader = getAlertText(Constants.AlertStrs.StrPath_AlertHeader, Constants.Header_Desk);
+                alertXContent = getAlertText(Constants.AlertStrs.StrPath_AlertHeader, Constants.AlertStrs.StrPath_AlertXContent);
+                alertTargetURL = getAlertText(Constants.AlertStrs.StrPath_AlertHeader, Constants.AlertStrs.StrPath_URL);
             }
 
             void openTargetUrl()

@@ -58,10 +58,10 @@ namespace JalriRen.ViewModels.Windows.Modules
             _windowModel?.SetCultureChanged();
         }
 
-        private void OpenCommand_Execute(object par)
+        private void OpenCommand_Execute(object parameter)
         {
             // The command parameter must be a boxed SettingsType, or the cast throws.
-            OpenSettings((SettingsType) par); 
+            OpenSettings((SettingsType) parameter); 
         }
     }
 }

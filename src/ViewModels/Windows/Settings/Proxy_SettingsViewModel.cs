@@ -176,15 +176,15 @@ namespace JalriRen.ViewModels.Windows.Settings
                 throw new InvalidOperationException();
             }
 
-            var ccv = HostOrIP?.Trim();
-            if (string.IsNullOrWhiteSpace(ccv))
+            var host = HostOrIP?.Trim();
+            if (string.IsNullOrWhiteSpace(host))
             {
                 // An empty host is not reported as an error.
                 return string.Empty;
             }
 
             // Не пустой, но не валидное значение
-            if (Uri.CheckHostName(ccv) == UriHostNameType.Unknown)
+            if (Uri.CheckHostName(host) == UriHostNameType.Unknown)
             {
                 str = Resources.Settings_Proxy_Error_TextBlock_HostNameUnknownType;
             }
