@@ -294,10 +294,7 @@ namespace JalriRen
 
             // TLS 1.2 and 1.3 are enabled. Any protocol not in this set, such as the deprecated TLS
             // 1.0 and 1.1, is not offered.
-            const SecurityProtocolType allNetworkProtocol = SecurityProtocolType.Tls12 |
-                                                            SecurityProtocolType.Tls13;
-
-            ServicePointManager.SecurityProtocol = allNetworkProtocol;
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
 
             Environment.ExitCode = 0;
         }

@@ -23,12 +23,11 @@ namespace JalriRen
             {
                 return;
             }
-            var callback = action;
             if (action == null)
             {
                 throw new ArgumentNullException(StringResolver.Lookup(5767));
             }
-            dispatcher.Invoke(callback);
+            dispatcher.Invoke(action);
         }
     }
 }

@@ -41,9 +41,7 @@ namespace JalriRen.Autofac
             RegisterServices(builder);
             RegisterViewModels(builder);
 
-            var container = builder.Build();
-
-            return container;
+            return builder.Build();
         }
 
         /// <summary>

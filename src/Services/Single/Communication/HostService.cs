@@ -36,12 +36,10 @@ namespace JalriRen.Services.Single.Communication
 
         void OnChanged(object sender, FileSystemEventArgs args)
         {
-            var now = DateTime.Now;
-            var ticks = now.Ticks;
+            var ticks = DateTime.Now.Ticks;
             // Drops events within 100 ms of the last handled one, since one write can raise
-            // several Changed or Created events. Ticks are 100 ns, so dividing by 10000 gives
-            // milliseconds.
-            if ((ticks - _lastTicks) / 10000 <= 100) return;
+            // several Changed or Created events.
+            if ((ticks - _lastTicks) / TimeSpan.TicksPerMillisecond <= 100) return;
 
             try
             {

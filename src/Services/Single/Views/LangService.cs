@@ -63,8 +63,7 @@ namespace JalriRen.Services.Single.Views {
         }
 
         public LangModel GetCurrentOrFirst(IList<LangModel> languages) {
-            string cultureInfoName = _currentCultureInfo?.Name;
-            string culture = cultureInfoName ?? null;
+            string culture = _currentCultureInfo?.Name;
 
             // Any culture outside Config.RuCountries is mapped to "en-US"; a culture listed there
             // is looked up as it stands.

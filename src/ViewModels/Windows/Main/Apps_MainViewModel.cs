@@ -27,7 +27,7 @@ namespace JalriRen.ViewModels.Windows.Main
         /// </summary>
         private static readonly App_ViewModel[] _apps = {
                 new App_ViewModel(AppType.NorritroSpider,
-                                  new Guid("6ED805F2-E9CF-4D30-8F3D-44EC6899BDF8"),
+                                  new Guid(Config.ArgsParserGuid),
                                   RP.URL_LogoNSP,
                                   RP.URL_OfficialWebsite_NorritroSpider,
                                   RP.URL_TutorialsWiki_NorritroSpider,
@@ -35,7 +35,7 @@ namespace JalriRen.ViewModels.Windows.Main
                                   153),
 
                 new App_ViewModel(AppType.NorritroChecker,
-                                  new Guid("C72E8F9B-CB37-4A59-B302-EA34E6C6D5C4"),
+                                  new Guid(Config.ArgsAnalyzeGuid),
                                   RP.URL_LogoNCH,
                                   RP.URL_OfficialWebsite_NorritroChecker,
                                   RP.URL_TutorialsWiki_NorritroChecker,

@@ -51,12 +51,11 @@ namespace JalriRen.ViewModels.Windows.Modules
             // Cleared so a click on this balloon does not run an action left from an earlier tip.
             _tipClickedAction = null;
 
-            var notifyIcon = _notifyIcon;
             var settings = Setting.User.General;
             if (!settings.ShowTrayHideInfo)
                 return;
 
-            notifyIcon.ShowBalloonTip(
+            _notifyIcon.ShowBalloonTip(
                 15000,
                 Resources.Tray_BalloonTip_HideInfo_Title,
                 Resources.Tray_BalloonTip_HideInfo_Text,

@@ -87,7 +87,7 @@ namespace JalriRen.ViewModels.Windows.Settings
         {
             // The marker is prepended so the text is parsed as formatted markup.
             text = Resources.WindowTextMarkerFormatted + text;
-            var textBlock = (TextBlock)SystemFactory.GetFormattedPlainTextBlock(text);
+            var textBlock = SystemFactory.GetFormattedPlainTextBlock(text);
             hyperlinks = textBlock.GetAllChildrenOfType<Hyperlink>();
 
             return textBlock;

@@ -372,8 +372,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			}, delegate (object o, WindowClosedEventArgs ev)
 			{
 				// The confirm result is nullable, and only an explicit true proceeds.
-				System.Nullable<bool> result = ev.DialogResult;
-				if (result == true)
+				if (ev.DialogResult == true)
 				{
 					// The running check is repeated after the dialog because the product may have
 					// been started while it was open.
@@ -419,8 +418,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 				return string.Format(Resources.Confirm_Apps_TextFormat_Uninstall, this.Folder);
 			}, delegate (object confirmSender, WindowClosedEventArgs ev)
 			{
-				System.Nullable<bool> result = ev.DialogResult;
-				if (result == true)
+				if (ev.DialogResult == true)
 				{
 					if (this.IsRun())
 					{
@@ -858,8 +856,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 						{
 							path = module.FileName;
 						}
-						string mainModule = path;
-						return !string.IsNullOrEmpty(mainModule) && string.Equals(mainModule, exePath, StringComparison.OrdinalIgnoreCase);
+						return !string.IsNullOrEmpty(path) && string.Equals(path, exePath, StringComparison.OrdinalIgnoreCase);
 					}).ToList<Process>().Count != 0;
 				}
 				catch
