@@ -170,10 +170,10 @@ namespace JalriRen.Views
             }
 
             var handle = new WindowInteropHelper((Window) sender).Handle;
-            var num = GetWindowLong(handle, GWL_STYLE);
-            // Clears only the WS_MINIMIZEBOX bit, since -131073 is the complement of 131072, and
-            // leaves every other style bit of the owned window as it was.
-            SetWindowLong(handle, GWL_STYLE, num & -131073);
+            var style = GetWindowLong(handle, GWL_STYLE);
+            // Clears only the WS_MINIMIZEBOX bit and leaves every other style bit of the owned
+            // window as it was.
+            SetWindowLong(handle, GWL_STYLE, style & ~WS_MINIMIZEBOX);
         }
 
         private void SizeChangedHandler(object sender, SizeChangedEventArgs e)

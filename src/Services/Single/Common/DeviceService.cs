@@ -76,10 +76,10 @@ namespace JalriRen.Services.Single.Common
             var versionOperatingSystem = GetOperatingSystemVersion();
             device.OsVersion = versionOperatingSystem;
 
-            device.OsArchitecture = Environment.Is64BitOperatingSystem ? LanguageConstant.X64 : LanguageConstant.X86;
+            device.OsArchitecture = Environment.Is64BitOperatingSystem ? ServiceConstants.X64 : ServiceConstants.X86;
             device.OsServicePack = GetOperatingSystemServicePack();
 
-            string name = GetItemValue(LanguageConstant.Win32OperatingQuery, LanguageConstant.CaptionParameter);
+            string name = GetItemValue(ServiceConstants.Win32OperatingQuery, ServiceConstants.CaptionParameter);
             // An empty caption is stored as is, skipping the prefix strip below.
             if (name.IsNullOrEmpty())
             {
@@ -114,7 +114,7 @@ namespace JalriRen.Services.Single.Common
             }
             catch (Exception e)
             {
-                device.DotNetVersions = LanguageConstant.UnknownDotNetPlatform.Format(ExceptionExtension.GetFullMessage(e));
+                device.DotNetVersions = ServiceConstants.UnknownDotNetPlatform.Format(ExceptionExtension.GetFullMessage(e));
             }
         }
 
@@ -132,7 +132,7 @@ namespace JalriRen.Services.Single.Common
         /// </summary>
         private void LoadProcessorInfo(DeviceModel device)
         {
-            device.ProcessorFullName = GetItemValue(LanguageConstant.Win32ProcessorQuery, LanguageConstant.NameParameter);
+            device.ProcessorFullName = GetItemValue(ServiceConstants.Win32ProcessorQuery, ServiceConstants.NameParameter);
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace JalriRen.Services.Single.Common
         /// </summary>
         private void LoadMemoryInfo(DeviceModel device)
         {
-            string itemValue = GetItemValue(LanguageConstant.Win32InstalledMemoryQuery, LanguageConstant.TotalPhysicalMemoryParameter);
+            string itemValue = GetItemValue(ServiceConstants.Win32InstalledMemoryQuery, ServiceConstants.TotalPhysicalMemoryParameter);
             if (itemValue.IsNullOrEmpty())
                 return;
 
@@ -195,7 +195,7 @@ namespace JalriRen.Services.Single.Common
         {
             // A missing or unparseable value is reported as 0, which WindowsSupport_v4_5_1 treats
             // as having no service pack.
-            string itemValue = GetItemValue(LanguageConstant.Win32OperatingQuery, LanguageConstant.ServicePackMajorVersion);
+            string itemValue = GetItemValue(ServiceConstants.Win32OperatingQuery, ServiceConstants.ServicePackMajorVersion);
             if (itemValue.IsNullOrEmpty())
                 return 0;
 
@@ -214,29 +214,29 @@ namespace JalriRen.Services.Single.Common
 
             // If the setup key is absent, OpenSubKey returns null and the call on it throws;
             // LoadDotNetInfo catches that.
-            using (RegistryKey rootKey = Registry.LocalMachine.OpenSubKey(LanguageConstant.RegistryNetFrameworkSetup))
+            using (RegistryKey rootKey = Registry.LocalMachine.OpenSubKey(ServiceConstants.RegistryNetFrameworkSetup))
             {
                 string[] subKeyNames = rootKey.GetSubKeyNames();
 
                 foreach (var sub in subKeyNames)
                 {
-                    if (sub.StartsWith(LanguageConstant.RegistryNetFramework))
+                    if (sub.StartsWith(ServiceConstants.RegistryNetFramework))
                     {
                         using RegistryKey frameworkSubKey = rootKey.OpenSubKey(sub);
-                        string version = (string)frameworkSubKey.GetValue(LanguageConstant.RegistryVersion, string.Empty);
-                        string servicePack = frameworkSubKey.GetValue(LanguageConstant.RegistryServicePack, string.Empty).ToStringOrEmpty();
-                        string install = frameworkSubKey.GetValue(LanguageConstant.RegistryInstall, string.Empty).ToStringOrEmpty();
+                        string version = (string)frameworkSubKey.GetValue(ServiceConstants.RegistryVersion, string.Empty);
+                        string servicePack = frameworkSubKey.GetValue(ServiceConstants.RegistryServicePack, string.Empty).ToStringOrEmpty();
+                        string install = frameworkSubKey.GetValue(ServiceConstants.RegistryInstall, string.Empty).ToStringOrEmpty();
 
                         // A key without an Install value is listed whenever it is met; one with
                         // Install is listed only when it also has a service pack and the installed
                         // value.
                         if (install.IsNullOrEmpty())
                         {
-                            builder.AppendLine(sub + LanguageConstant.DotNetSeparator + version);
+                            builder.AppendLine(sub + ServiceConstants.DotNetSeparator + version);
                         }
-                        else if (!servicePack.IsNullOrEmpty() && install == LanguageConstant.DotNetInstalledValue)
+                        else if (!servicePack.IsNullOrEmpty() && install == ServiceConstants.DotNetInstalledValue)
                         {
-                            builder.AppendLine(sub + LanguageConstant.DotNetSeparator + version + LanguageConstant.DotNetServicePackPrefix + servicePack);
+                            builder.AppendLine(sub + ServiceConstants.DotNetSeparator + version + ServiceConstants.DotNetServicePackPrefix + servicePack);
                         }
 
                         // Only a key with no Version of its own is searched through its subkeys.
@@ -258,26 +258,26 @@ namespace JalriRen.Services.Single.Common
 
                             // When a subkey has no Version, servicePack keeps the value from the
                             // previous key, so the next check can use a stale service pack.
-                            version = (string)versionSubKey.GetValue(LanguageConstant.RegistryVersion, string.Empty);
+                            version = (string)versionSubKey.GetValue(ServiceConstants.RegistryVersion, string.Empty);
                             if (!version.IsNullOrEmpty())
-                                servicePack = versionSubKey.GetValue(LanguageConstant.RegistryServicePack, string.Empty).ToStringOrEmpty();
-                            install = versionSubKey.GetValue(LanguageConstant.RegistryInstall, string.Empty).ToStringOrEmpty();
+                                servicePack = versionSubKey.GetValue(ServiceConstants.RegistryServicePack, string.Empty).ToStringOrEmpty();
+                            install = versionSubKey.GetValue(ServiceConstants.RegistryInstall, string.Empty).ToStringOrEmpty();
 
                             if (install.IsNullOrEmpty())
                             {
-                                builder.AppendLine(sub + LanguageConstant.DotNetSeparator + version);
+                                builder.AppendLine(sub + ServiceConstants.DotNetSeparator + version);
                                 continue;
                             }
-                            if (!servicePack.IsNullOrEmpty() && install == LanguageConstant.DotNetInstalledValue)
+                            if (!servicePack.IsNullOrEmpty() && install == ServiceConstants.DotNetInstalledValue)
                             {
                                 // Subkey lines start with the separator and omit the parent name,
                                 // setting them apart from top-level lines.
-                                builder.AppendLine(LanguageConstant.DotNetSeparator + name + LanguageConstant.DotNetSeparator + version + LanguageConstant.DotNetServicePackPrefix + servicePack);
+                                builder.AppendLine(ServiceConstants.DotNetSeparator + name + ServiceConstants.DotNetSeparator + version + ServiceConstants.DotNetServicePackPrefix + servicePack);
                                 continue;
                             }
-                            if (install == LanguageConstant.DotNetInstalledValue)
+                            if (install == ServiceConstants.DotNetInstalledValue)
                             {
-                                builder.AppendLine(LanguageConstant.DotNetSeparator + name + LanguageConstant.DotNetSeparator + version);
+                                builder.AppendLine(ServiceConstants.DotNetSeparator + name + ServiceConstants.DotNetSeparator + version);
                             }
                         } while (++count < names.Length);
                     }

@@ -37,10 +37,10 @@ namespace JalriRen.Services.Single.Common
         public string GetAppPath(string folder, string fileName)
         {
             if (folder.IsNullOrEmpty())
-                throw new ArgumentNullException(LanguageConstant.FolderParameter);
+                throw new ArgumentNullException(ServiceConstants.FolderParameter);
 
             if (fileName.IsNullOrEmpty())
-                throw new ArgumentNullException(LanguageConstant.FileNameParameter);
+                throw new ArgumentNullException(ServiceConstants.FileNameParameter);
 
             return Path.Combine(GetAppFolderPath(folder), fileName);
         }
@@ -49,18 +49,18 @@ namespace JalriRen.Services.Single.Common
         public string GetAppFolderPath(string folder)
         {
             if (folder.IsNullOrEmpty())
-                throw new ArgumentNullException(LanguageConstant.FolderParameter);
+                throw new ArgumentNullException(ServiceConstants.FolderParameter);
 
             // Combines LocalApplicationData with LocalLowFolderName, so the folder does not sit
             // directly in the local data folder; this path is not created here.
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), LanguageConstant.LocalLowFolderName, _companyName, folder);
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ServiceConstants.LocalLowFolderName, _companyName, folder);
         }
 
         /// <inheritdoc />
         public string GetLauncherSettingPath(string fileName, bool isLocalData = false)
         {
             if (fileName.IsNullOrEmpty())
-                throw new ArgumentNullException(LanguageConstant.FileNameParameter);
+                throw new ArgumentNullException(ServiceConstants.FileNameParameter);
 
             // The folder is checked both here and in GetLauncherSettingFolderPath; the second
             // check is redundant but harmless.
@@ -83,7 +83,7 @@ namespace JalriRen.Services.Single.Common
         public string GetSettingFolderPath(string productName, bool isLocalData)
         {
             if (productName.IsNullOrEmpty())
-                throw new ArgumentNullException(LanguageConstant.ProductNameParameter);
+                throw new ArgumentNullException(ServiceConstants.ProductNameParameter);
 
             // The setting path uses the company name but not the given folder name, which is what
             // sets it apart from GetAppFolderPath.
@@ -103,7 +103,7 @@ namespace JalriRen.Services.Single.Common
         public string GetTempPath(string fileName)
         {
             if (fileName.IsNullOrEmpty())
-                throw new ArgumentNullException(LanguageConstant.FileNameParameter);
+                throw new ArgumentNullException(ServiceConstants.FileNameParameter);
 
             // Each call makes a new random subfolder, so two calls with the same file name never
             // share a path.
@@ -124,7 +124,7 @@ namespace JalriRen.Services.Single.Common
         public void CheckoutFolder(string folderPath)
         {
             if (folderPath.IsNullOrEmpty())
-                throw new ArgumentNullException(LanguageConstant.FolderPathParameter);
+                throw new ArgumentNullException(ServiceConstants.FolderPathParameter);
 
             // CreateDirectory also creates any missing parent folders.
             if (!Directory.Exists(folderPath))

@@ -3,7 +3,7 @@ namespace JalriRen.Services.Single.Common
     /// <summary>
     ///     Строковые константы сервисов путей и устройства.
     /// </summary>
-    internal static class LanguageConstant
+    internal static class ServiceConstants
     {
         public const string FolderParameter = "folder";
         public const string FileNameParameter = "fileName";
