@@ -12,6 +12,7 @@ using JalriRen.Views;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
@@ -291,7 +292,7 @@ namespace JalriRen.ViewModels.Windows.Main
 
             void NotifyCallback()
             {
-                CloseEvent.UnHold(333);
+                Thread.Sleep(333);
 
                 InvokeOnDispatcher(showAlert);
             }
@@ -317,7 +318,7 @@ namespace JalriRen.ViewModels.Windows.Main
                 InvokeOnDispatcher(activateMainWindow);
             }
 
-            // Runs in the background so the wait in CloseEvent.UnHold does not block the caller
+            // Runs in the background so the wait in Thread.Sleep does not block the caller
             // before the dialog appears.
             ThreadHelper.StartThread(NotifyCallback, true);
 
