@@ -95,7 +95,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 				this.OnHideErrorMessageCommand);
 			#endregion
 			this.SetError(ErrorType.None);
-			this.InitHideButtons();
+			this.ShowButtons();
 			this.Download = new DownloadModel();
 		}
 
@@ -114,8 +114,8 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			this._lastVersion = lastVersion;
 			this.SetAppState();
 			this.SetContentState();
-			// The auto-install flag is read before the background thread starts. ClearSession then
-			// skips the install-and-start path for products listed in it.
+			// The auto-install flag is read before the background thread starts. InstallIfMissing
+			// then skips the install-and-start path for products listed in it.
 			bool isAutoInstall = Setting.App.Instance.AutoInstall.Contains(this.Guid.ToString());
 			if (!this.Action.HideButtons)
 			{
@@ -133,15 +133,15 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 						Setting.Session.ProgramKey = Guid.Empty;
 						Setting.Session.Args = string.Empty;
 					}
-					this.ClearSession(isAutoInstall);
+					this.InstallIfMissing(isAutoInstall);
 					// An outdated product that is not running is updated and then started if
 					// requested. A running one only gets an alert, shown once per latest version,
 					// because updating would replace files in use.
-					if (this.TryUpdate())
+					if (this.CanUpdate())
 					{
 						if (!this.IsRun())
 						{
-							this.DownloadThenOrSuccessStart(true, isRun, args);
+							this.DownloadAndInstall(true, isRun, args);
 							return;
 						}
 						if (this._lastVersionAlerted != this._lastVersion)
@@ -182,7 +182,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 				return true;
 			}
 			if (!this.Action.HideButtons
-				&& this.TryUpdate())
+				&& this.CanUpdate())
 			{
 				this.OnUpdateCommand(null);
 			}
@@ -201,7 +201,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 		/// installs and, when a launch request for this product was pending, starts it with its
 		/// arguments.
 		/// </summary>
-		public void ClearSession(bool isInstalled)
+		public void InstallIfMissing(bool isInstalled)
 		{
 			if (this._isInstalled || isInstalled)
 			{
@@ -216,7 +216,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 				Setting.Session.ProgramKey = Guid.Empty;
 				Setting.Session.Args = string.Empty;
 			}
-			this.DownloadThenOrSuccessStart(false, isRun, args);
+			this.DownloadAndInstall(false, isRun, args);
 		}
 
 		public App_ViewModel.AppState App
@@ -305,7 +305,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			this.LogAnalyticsEvent("InstallCommand", this.AppType);
 			ThreadHelper.StartThread(() =>
 			{
-				this.DownloadThenOrSuccessStart(false, true, null);
+				this.DownloadAndInstall(false, true, null);
 			}, true);
 		}
 
@@ -322,7 +322,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			}
 			ThreadHelper.StartThread(() =>
 			{
-				this.DownloadThenOrSuccessStart(true, true, null);
+				this.DownloadAndInstall(true, true, null);
 			}, true);
 		}
 
@@ -343,7 +343,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 				}, null, null);
 				return;
 			}
-			// Repair uninstalls, removes the app folder and reinstalls. It passes TryUpdate as
+			// Repair uninstalls, removes the app folder and reinstalls. It passes CanUpdate as
 			// isUpdate, so an outdated product comes back at the latest version and is logged as
 			// an update.
 			ThreadHelper.StartThread(() =>
@@ -351,7 +351,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 				this.SetStatus(Resources.Apps_Status_TextBlock_Unistalling);
 				this.Uninstall();
 				IOHelper.TryRemove(this._pathService.GetAppFolderPath(this.Folder));
-				this.DownloadThenOrSuccessStart(this.TryUpdate(), false, null);
+				this.DownloadAndInstall(this.CanUpdate(), false, null);
 			}, true);
 		}
 
@@ -442,7 +442,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 						this.InvokeOnDispatcher(() =>
 						{
 							this.SetAppState();
-							this.InitHideButtons();
+							this.ShowButtons();
 							if (!uninstalled)
 							{
 								this.SetError(ErrorType.App_RemoveError);
@@ -477,7 +477,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			this.SetError(ErrorType.None);
 		}
 
-		private void InitHideButtons()
+		private void ShowButtons()
 		{
 			this.InvokeOnDispatcher(() =>
 			{
@@ -512,7 +512,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 		private void SetAppState()
 		{
 			this.SetAppFilesPath();
-			bool canUpdate = this.TryUpdate();
+			bool canUpdate = this.CanUpdate();
 			// Access means an active licence or trial. Without it, _hadLicense only chooses
 			// between the "licence expired" and "trial expired" wording.
 			bool hasAccess = false || this.HasLicense || this.HasTrial;
@@ -648,7 +648,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 		/// This runs on a worker thread and blocks through download and install. The UI always ends
 		/// in the button state unless the app is started, in which case StartApp restores it.
 		/// </summary>
-		private void DownloadThenOrSuccessStart(bool isUpdate = true, bool needStart = false, string args = null)
+		private void DownloadAndInstall(bool isUpdate = true, bool needStart = false, string args = null)
 		{
 			if (isUpdate)
 			{
@@ -709,7 +709,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			this.InvokeOnDispatcher(() =>
 			{
 				this.SetAppState();
-				this.InitHideButtons();
+				this.ShowButtons();
 			});
 		}
 
@@ -739,7 +739,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			this.InvokeOnDispatcher(() =>
 			{
 				this.SetAppState();
-				this.InitHideButtons();
+				this.ShowButtons();
 			});
 		}
 
@@ -866,7 +866,7 @@ namespace JalriRen.ViewModels.Windows.Main.Apps
 			return false;
 		}
 
-		private bool TryUpdate()
+		private bool CanUpdate()
 		{
 			return this._isInstalled && this._lastVersion != null && this._installedVersion != null && this._lastVersion > this._installedVersion;
 		}
