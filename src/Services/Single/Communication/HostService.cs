@@ -55,8 +55,8 @@ namespace JalriRen.Services.Single.Communication
 
         void ParseAction(string data)
         {
-            var hasUpdate = !string.IsNullOrEmpty(data);
-            if (!hasUpdate) return;
+            var hasRequest = !string.IsNullOrEmpty(data);
+            if (!hasRequest) return;
 
             // Matches are exact and case-sensitive; any other text, including surrounding
             // whitespace, is ignored.
@@ -66,34 +66,34 @@ namespace JalriRen.Services.Single.Communication
 
             if (isSpider)
             {
-                UpdateKeyFromGuid(Guid.Parse(Config.ArgsParserGuid));
+                RequestProgram(Guid.Parse(Config.ArgsParserGuid));
                 return;
             }
 
             if (isChecker)
             {
-                UpdateKeyFromGuid(Guid.Parse(Config.ArgsAnalyzeGuid));
+                RequestProgram(Guid.Parse(Config.ArgsAnalyzeGuid));
                 return;
             }
 
             if (!isLauncher) return;
 
-            UpdateLauncher();
+            RequestOpenLauncher();
         }
 
-        void UpdateKeyFromGuid(Guid guid)
+        void RequestProgram(Guid guid)
         {
             // The key is set before UpdateRequested fires so handlers see the new value.
             Setting.Session.ProgramKey = guid;
-            UpdateFileSettings();
+            RequestUpdate();
         }
 
-        void UpdateLauncher()
+        void RequestOpenLauncher()
         {
             OpenLauncherRequested?.Invoke();
         }
 
-        void UpdateFileSettings()
+        void RequestUpdate()
         {
             UpdateRequested?.Invoke();
         }
