@@ -152,7 +152,7 @@ namespace JalriRen.Tests
             new AppModel(new Guid(Config.ArgsAnalyzeGuid), false, false, true, 14, "3.1.0.0"),
         }, "Tester");
 
-        // Behind the server's signature check, as MainModule.CommonGetMethod joins a sync's result: session file, then apps.
+        // Behind the server's signature check, as MainModule.LoadAppsAndSession joins a sync's result: session file, then apps.
         [Fact]
         public void Sync_result_writes_the_session_for_the_products_and_gives_each_app_its_licence_state()
         {

@@ -140,7 +140,7 @@ namespace JalriRen.ViewModels.Windows.Modules
             Action retryAction = () => LogIn(email, password);
 
             //Обработка ответа.
-            Func<ResultModel, bool> handleResult = result => CommonMethod(result, retryAction);
+            Func<ResultModel, bool> handleResult = result => HandleResult(result, retryAction);
 
             StartSynchronization(() =>
             {
@@ -152,7 +152,7 @@ namespace JalriRen.ViewModels.Windows.Modules
                 var result = _server.Authenticate(email, password);
                 if (handleResult(result))
                 {
-                    CommonGetMethod(handleResult);
+                    LoadAppsAndSession(handleResult);
                     SendLaunchAnalytics();
                 }
             });
@@ -290,7 +290,7 @@ namespace JalriRen.ViewModels.Windows.Modules
         ///     Получение приложений и данных сессии.
         /// </summary>
         /// <param name="function">Функция обработки результата.</param>
-        private void CommonGetMethod(Func<ResultModel, bool> function)
+        private void LoadAppsAndSession(Func<ResultModel, bool> function)
         {
             var result = _server.Products();
             var authResult = _server.Account();
@@ -333,7 +333,7 @@ namespace JalriRen.ViewModels.Windows.Modules
         /// <param name="result">Результат работы функции.</param>
         /// <param name="action">Операция повтора при ошибке.</param>
         /// <returns>Результат обработки.</returns>
-        private bool CommonMethod(ResultModel result, Action action)
+        private bool HandleResult(ResultModel result, Action action)
         {
             if (result == null)
                 throw new ArgumentNullException(nameof(result));
@@ -469,7 +469,7 @@ namespace JalriRen.ViewModels.Windows.Modules
             {
                 // Errors from the product and account requests are retried through StartAuthorise,
                 // so Retry runs the whole authorisation again, not just the data requests.
-                CommonGetMethod(HandleAuthoriseResult);
+                LoadAppsAndSession(HandleAuthoriseResult);
                 SendLaunchAnalytics();
             }
         }
@@ -480,7 +480,7 @@ namespace JalriRen.ViewModels.Windows.Modules
         private bool HandleAuthoriseResult(ResultModel result)
         {
             //Обработка ответа.
-            return CommonMethod(result, StartAuthorise);
+            return HandleResult(result, StartAuthorise);
         }
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace JalriRen.ViewModels.Windows.Modules
         private void SyncApps()
         {
             //Синхронизация.
-            CommonGetMethod(HandleSyncResult);
+            LoadAppsAndSession(HandleSyncResult);
         }
 
         /// <summary>
@@ -498,7 +498,7 @@ namespace JalriRen.ViewModels.Windows.Modules
         private bool HandleSyncResult(ResultModel result)
         {
             //Обработка ответа.
-            return CommonMethod(result, RefreshSession);
+            return HandleResult(result, RefreshSession);
         }
 
         /// <summary>
