@@ -36,7 +36,7 @@ namespace JalriRen.Services.Single.Common
         {
             // Stays 0 unless the OS major version is 6, so the service pack is only queried for
             // that family.
-            int version = default;
+            int servicePack = default;
             var versionOperatingSystem = GetOperatingSystemVersion();
 
             switch (versionOperatingSystem.Major)
@@ -44,16 +44,16 @@ namespace JalriRen.Services.Single.Common
                 // Major 6 with minor 0 needs service pack 2 or later, and minor 1 needs service
                 // pack 1 or later; other minor values are accepted without a service pack check.
                 case 6:
-                    version = GetOperatingSystemServicePack();
+                    servicePack = GetOperatingSystemServicePack();
 
                     switch (versionOperatingSystem.Minor)
                     {
                         case 0:
-                            if (version < 2)
+                            if (servicePack < 2)
                                 return false;
                             break;
                         case 1:
-                            if (version < 1)
+                            if (servicePack < 1)
                                 return false;
                             break;
                     }
@@ -87,14 +87,14 @@ namespace JalriRen.Services.Single.Common
                 return;
             }
 
-            const string ver = "Microsoft";
+            const string vendor = "Microsoft";
             // Drops everything up to and including the first "Microsoft", so a caption of
             // "Microsoft Windows 7 Professional" becomes " Windows 7 Professional" before
             // TrimNewLine.
-            int result = name.IndexOf(ver, StringComparison.Ordinal);
-            if (result != -1)
+            int index = name.IndexOf(vendor, StringComparison.Ordinal);
+            if (index != -1)
             {
-                name = name.Substring(result + ver.Length);
+                name = name.Substring(index + vendor.Length);
                 name = name.TrimNewLine();
             }
 
